@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Save;
 
 /// <summary>
 /// Serialized save state. The static fields are not part of the serialized data.
@@ -96,6 +95,9 @@ public class SaveData
 	
 	//ランキングデータ
 	public SimpleRankingData rankData = new SimpleRankingData();
+
+	//ランキングの報酬
+	public Garage.ItemData[] garage = new Garage.ItemData[0];
 
 
 

@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Battles run as the program joins the scenes: the map starts the battle, Buttle fights it,
+/// Over follows a loss. Each test starts the game with a data folder of its own.
+/// </summary>
+public class BattleTests {
+	My.GameData go;
+	LF2b_Canvas cv;
+	GameData gD;
+
+	void start () {
+		Player.reset ();
+		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-battle-" + Guid.NewGuid ().ToString ("N")));
+		GameObject o = new GameObject ("GameData");
+		o.AddComponent<AudioSource> ();
+		o.AddComponent<AudioSource> ();
+		go = o.AddComponent<My.GameData> ();
+		new GameObject ("Canvas").AddComponent<Canvas> ();
+		run (3);
+		cv = go.canvas;
+		Map map = (Map)typeof (LF2b_Canvas).GetField ("map", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (cv);
+		gD = map.gD;
+		gD.newGame (0);
+		gD.changeMap = false;
+		cv.sn.nextSene = cv.sn.MAP;
+		run (3);
+	}
+	static void run (int n) {
+		for (int i = 0; i < n; i++) {
+			Player.frame ();
+		}
+	}
+	static void key (KeyCode k) {
+		Input.setKey (k, true);
+		Player.frame ();
+		Input.setKey (k, false);
+		run (2);
+	}
+	// an event-style battle against a group, then SELECT until the scene is no longer the battle
+	void enter (int group) {
+		gD.buttle_enemyID = group;
+		gD.buttleOn = true;
+		for (int i = 0; i < 100 && cv.sn.scene != cv.sn.BUTTLE; i++) {
+			run (1);
+		}
+		Assert.Equal (cv.sn.BUTTLE, cv.sn.scene);
+	}
+	void fight (int group) {
+		enter (group);
+		for (int i = 0; i < 300 && cv.sn.nextSene == cv.sn.BUTTLE; i++) {
+			key (KeyCode.Return);
+		}
+	}
+
+	[Fact]
+	public void lostBattleShowsGameOverCountsItAndGoesToTheTitle () {
+		start ();
+		int over = RankingSendData.getRankingSendData ().over;
+		gD.Chara[0][2] = 1;
+		fight (3);
+		Assert.Equal (cv.sn.OVER, cv.sn.nextSene);
+		run (2);
+		Assert.Equal (over + 1, RankingSendData.getRankingSendData ().over);
+		for (int i = 0; i < 50 && cv.sn.nextSene == cv.sn.OVER; i++) {
+			key (KeyCode.Return);
+		}
+		Assert.Equal (cv.sn.TITLE, cv.sn.nextSene);
+	}
+
+	[Fact]
+	public void winGivesExperienceGoldScoreAndResultZero () {
+		start ();
+		gD.Chara[0][6] = 200;
+		int gold = gD.gold;
+		int score = gD.score;
+		gD.buttleResult = 5;
+		fight (0);
+		Assert.Equal (cv.sn.MAP, cv.sn.nextSene);
+		Assert.Equal (0, gD.buttleResult);
+		Assert.Equal (gold + 3, gD.gold);
+		Assert.True (gD.score > score);
+		Assert.Equal (4, gD.Chara[0][16]);
+	}
+
+	[Fact]
+	public void allowedLossGoesBackToTheMapWithResultNotZero () {
+		start ();
+		gD.Chara[0][2] = 1;
+		gD.buttle_loseOK = true;
+		gD.bD.escapeOK = false;
+		fight (3);
+		Assert.Equal (cv.sn.MAP, cv.sn.nextSene);
+		Assert.NotEqual (0, gD.buttleResult);
+		Assert.False (gD.buttle_loseOK);
+		Assert.True (gD.bD.escapeOK);
+	}
+
+	[Fact]
+	public void escapeIsRefusedWhenBarredAndTakenOtherwise () {
+		start ();
+		gD.bD.escapeOK = false;
+		enter (0);
+		for (int i = 0; i < 100 && Array.IndexOf (cv.g.screenText (), "にげる") < 0; i++) {
+			key (KeyCode.Return);
+		}
+		key (KeyCode.UpArrow);
+		key (KeyCode.Return);
+		run (20);
+		Assert.Contains ("にげられない！", cv.g.screenText ());
+		gD.bD.escapeOK = true;
+		for (int i = 0; i < 20 && cv.sn.nextSene == cv.sn.BUTTLE; i++) {
+			key (KeyCode.Return);
+		}
+		Assert.Equal (cv.sn.MAP, cv.sn.nextSene);
+		Assert.Equal (2, gD.buttleResult);
+	}
+
+	[Fact]
+	public void damageHasAFloorOfOne () {
+		start ();
+		Assert.Equal (15, gD.bD.damage (20, 10));
+		Assert.Equal (1, gD.bD.damage (3, 40));
+	}
+
+	[Fact]
+	public void skillIsRefusedWithoutItsHpOrSp () {
+		start ();
+		int n = gD.getSkillIndex (gD.CharaSkillEquip[0][0]);
+		gD.Chara[0][4] = gD.skill[n][9];
+		Assert.True (gD.bD.skillOK (0, n));
+		gD.Chara[0][4] = gD.skill[n][9] - 1;
+		Assert.False (gD.bD.skillOK (0, n));
+		gD.Chara[0][4] = gD.skill[n][9];
+		gD.Chara[0][2] = gD.skill[n][8] - 1;
+		Assert.False (gD.bD.skillOK (0, n));
+	}
+
+	[Fact]
+	public void experienceReachingTheSumOfTheTableRaisesTheLevel () {
+		start ();
+		int lv = gD.Chara[0][1];
+		int need = 0;
+		for (int i = 0; i < lv; i++) {
+			need += gD.Lv[i];
+		}
+		int atk = gD.Chara[0][6];
+		Assert.Equal (0, gD.bD.addExp (0, need - 1 - gD.Chara[0][16]));
+		Assert.Equal (1, gD.bD.addExp (0, 1));
+		Assert.Equal (lv + 1, gD.Chara[0][1]);
+		Assert.Equal (atk + gD.CharaUp[gD.Chara[0][0]][2], gD.Chara[0][6]);
+	}
+}

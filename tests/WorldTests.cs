@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The world (maps, event scripts) run from the start as the player runs it, and the event
+// interpreter's rules on the test scripts in Data/Event.
+public class WorldTests {
+	My.GameData gd;
+
+	void start(){
+		Player.reset();
+		string dir = Path.Combine(Path.GetTempPath(), "lf2b-world-" + Guid.NewGuid());
+		Directory.CreateDirectory(dir);
+		Environment.SetEnvironmentVariable("LF2B_DATA_DIR", dir);
+		GameObject o = new GameObject("GameData");
+		o.AddComponent<AudioSource>();
+		o.AddComponent<AudioSource>();
+		gd = o.AddComponent<My.GameData>();
+		new GameObject("Canvas").AddComponent<Canvas>();
+		frames(30);
+	}
+	void frames(int n){
+		for(int i=0;i<n;i++){
+			Player.frame();
+		}
+	}
+	void press(KeyCode k, int n){
+		Input.setKey(k, true);
+		frames(n);
+		Input.setKey(k, false);
+		frames(30);
+	}
+	Map map(){
+		return (Map)typeof(LF2b_Canvas).GetField("map", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gd.canvas);
+	}
+	string screen(){
+		return string.Join("\n", gd.canvas.g.screenText());
+	}
+	// Puts the test scripts where Event reads its scripts, then runs one to its END, taking the
+	// given choice at a SELECT.
+	GameData runScript(int id, int choice, int var1){
+		start();
+		string to = Path.Combine(AppContext.BaseDirectory, "Resources", "Event", "Events");
+		foreach(string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data", "Event"))){
+			File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
+		}
+		GameData gD = map().gD;
+		gD.eD.eventvariable[1] = var1;
+		Event e = new Event(gd.canvas.g, gD, commonCanvas.keys, gd.canvas.data, commonCanvas.so);
+		e.ActiveID = id;
+		e.load();
+		while(!e.end){
+			e.load_cmd();
+			e.main();
+			if(e.cmd.Equals("SELECT")){
+				e.eDr.tED.select_select = choice;
+			}
+		}
+		return gD;
+	}
+
+	[Fact]
+	public void newGameReachesTheStartMapAndRunsItsAutoEvent(){
+		start();
+		press(KeyCode.Return, 1);
+		Assert.Equal(1, map().mD.mapID);
+		Assert.Contains("はじまりの村へようこそ。", screen());
+	}
+
+	[Fact]
+	public void walkingIntoABlockedTileDoesNotMoveTheParty(){
+		start();
+		press(KeyCode.Return, 1);
+		press(KeyCode.Return, 1);
+		frames(30);
+		MapData mD = map().mD;
+		press(KeyCode.UpArrow, 8);
+		Assert.Equal(2, mD.chara[0][2]);
+		Assert.Equal(5, mD.chara[0][0]);
+		Assert.Equal(5, mD.chara[0][1]);
+		press(KeyCode.DownArrow, 2);
+		Assert.Equal(6, mD.chara[0][1]);
+	}
+
+	[Fact]
+	public void ifJumpsToItsLabelWhenFalseAndSkipsToItsEndWhenTrue(){
+		int[] v = runScript(901, 0, 0).eD.eventvariable;
+		Assert.Equal(new int[]{0, 1, 1}, new int[]{v[2], v[3], v[4]});
+		v = runScript(901, 0, 5).eD.eventvariable;
+		Assert.Equal(new int[]{1, 0, 1}, new int[]{v[2], v[3], v[4]});
+	}
+
+	[Fact]
+	public void selectRunsTheChosenBranchOnly(){
+		int[] v = runScript(902, 1, 0).eD.eventvariable;
+		Assert.Equal(new int[]{0, 1, 1}, new int[]{v[2], v[3], v[4]});
+		v = runScript(902, 0, 0).eD.eventvariable;
+		Assert.Equal(new int[]{1, 0, 1}, new int[]{v[2], v[3], v[4]});
+	}
+
+	[Fact]
+	public void event2SplicesTheOtherScriptWithoutItsEnd(){
+		int[] v = runScript(904, 0, 0).eD.eventvariable;
+		Assert.Equal(new int[]{1, 7, 1}, new int[]{v[2], v[3], v[4]});
+	}
+
+	[Fact]
+	public void hensuClampsToMinus99And999(){
+		int[] v = runScript(903, 0, 0).eD.eventvariable;
+		Assert.Equal(new int[]{999, -99, 999, -99}, new int[]{v[1], v[2], v[3], v[4]});
+	}
+}
