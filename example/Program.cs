@@ -8,7 +8,8 @@ using UnityEngine;
 /// that key, "hold KEY N" holds it N frames, "wait N" runs N frames. After each command the
 /// screen is given time to settle, then its strings are printed top to bottom (strings not in
 /// white with their colour), the images drawn, the soft-key labels, and any music change, opened
-/// page or quit.
+/// page or quit, and the texts of the windows on the canvas as "ui" lines. "type TEXT" fills the
+/// ranking's name entry, "press NAME" presses a window's button by its object name.
 /// </summary>
 class Program {
 	static int SETTLE = 30;
@@ -38,6 +39,22 @@ class Program {
 				run (int.Parse (w[1]));
 			} else if (w[0] == "hold") {
 				press (w[1], int.Parse (w[2]));
+			} else if (w[0] == "type") {
+				// the text typed into the name entry (ranking)
+				GameObject f = GameObject.Find ("InputField_name");
+				if (f == null) {
+					Console.WriteLine ("? no name entry");
+				} else {
+					f.GetComponent<UnityEngine.UI.InputField> ().text = line.Trim ().Substring (4).Trim ();
+				}
+			} else if (w[0] == "press") {
+				// a button of a window, by its object name
+				GameObject b = GameObject.Find (w[1]);
+				if (b == null || b.GetComponent<UnityEngine.UI.Button> () == null) {
+					Console.WriteLine ("? no button " + w[1]);
+				} else {
+					b.GetComponent<UnityEngine.UI.Button> ().onClick.Invoke ();
+				}
 			} else {
 				press (w[0], 1);
 			}
@@ -48,6 +65,8 @@ class Program {
 	static void run (int n) {
 		for (int i = 0; i < n && !Application.quitRequested; i++) {
 			Player.frame ();
+			// frames take time, as in the player: a net answer (ranking) can come in meanwhile
+			System.Threading.Thread.Sleep (1);
 		}
 	}
 	static void press (string name, int n) {
@@ -91,6 +110,7 @@ class Program {
 		Console.WriteLine ("images: " + img.Trim ());
 		string[] sl = gd.canvas.data.mainFrame.softLabel;
 		Console.WriteLine ("soft: [" + sl[0] + "] [" + sl[1] + "]");
+		ui (GameObject.Find ("Canvas").transform);
 		string m = (music.isPlaying && music.clip != null) ? music.clip.name : "(none)";
 		if (m != musicNow) {
 			Console.WriteLine ("music: " + m);
@@ -102,6 +122,20 @@ class Program {
 		}
 		if (Application.quitRequested) {
 			Console.WriteLine ("quit");
+		}
+	}
+	// the texts of the windows on the canvas (ranking, notices): "ui <object>: <text>"
+	static void ui (Transform t) {
+		for (int i = 0; i < t.childCount; i++) {
+			Transform c = t.GetChild (i);
+			if (!c.gameObject.activeSelf) {
+				continue;
+			}
+			UnityEngine.UI.Text x = c.GetComponent<UnityEngine.UI.Text> ();
+			if (x != null && !string.IsNullOrEmpty (x.text) && x.text != "-----") {
+				Console.WriteLine ("ui " + c.gameObject.name + ": " + x.text.Replace ("\n", " / "));
+			}
+			ui (c);
 		}
 	}
 }

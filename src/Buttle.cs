@@ -71,15 +71,15 @@ public class Buttle : commonMain
 			{
 				max = bD.memberNum;
 			}
-			if (keys.UP())
+			int m = keys.UP() ? max - 1 : keys.DOWN() ? 1 : 0;
+			if (m > 0)
 			{
+				// 倒れた敵はとばす
 				so.SE(1);
-				carsol = (carsol + max - 1) % max;
-			}
-			else if (keys.DOWN())
-			{
-				so.SE(1);
-				carsol = (carsol + 1) % max;
+				do
+				{
+					carsol = (carsol + m) % max;
+				} while (menu == 3 && bD.e[carsol][1] <= 0);
 			}
 			else if (keys.SOFT2() && menu > 0)
 			{
@@ -271,7 +271,7 @@ public class Buttle : commonMain
 			}
 			so.SE(0);
 			menu = carsol == 0 ? 3 : carsol;
-			carsol = 0;
+			carsol = menu == 3 ? enemyTarget(0) - 10 : 0;
 			return;
 		}
 		if (menu == 1)
@@ -301,11 +301,6 @@ public class Buttle : commonMain
 		}
 		else
 		{
-			if (menu == 3 && bD.e[carsol][1] <= 0)
-			{
-				so.SE(2);
-				return;
-			}
 			cmd[c][2] = carsol;
 			menu = 0;
 		}
@@ -316,7 +311,7 @@ public class Buttle : commonMain
 		}
 		else
 		{
-			carsol = 0;
+			carsol = menu == 3 ? enemyTarget(0) - 10 : 0;
 		}
 	}
 
@@ -552,10 +547,10 @@ public class Buttle : commonMain
 		for (int i = 0; i < bD.enemyNum; i++)
 		{
 			int x = 240 * (2 * i + 1) / (2 * bD.enemyNum) - 24;
+			tDd.setColor(g, 255, 255, 255);
 			if (bD.e[i][1] > 0)
 			{
 				tDd.drawImage(g, bD.img_enemy[i], x, 80);
-				tDd.setColor(g, 255, 255, 255);
 				tDd.drawString(g, name(10 + i), x, 142);
 			}
 			if (sene == 1 && menu == 3 && carsol == i)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// arrays as the member's own rows (t*, indexed by chara id - 1), so a member who leaves keeps
 /// level, bag, equipment and skills.
 /// </summary>
-public class GameData {
+public partial class GameData {
 
 	public static int charaMax = 8;
 	public static int PartyCharaMax = 8;
@@ -89,15 +89,6 @@ public class GameData {
 	//0:ロード 1:セーブ
 	public int LoadOrSave;
 
-	//セーブ (saves issue)
-	public int[] saveAlive = new int[3];
-	public string[] saveE_mapName = new string[3];
-	public int[] saveE_hour = new int[3];
-	public int[] saveE_minute = new int[3];
-	public int[] saveE_gold = new int[3];
-	public int[] saveE_score = new int[3];
-	public int[][] saveE_chara = Etc.newInt(3, 4);
-
 	tips_txt_load ttl = new tips_txt_load();
 	tips_CLDC1_work tCw = new tips_CLDC1_work();
 	tips_Doja5_draw tDd = new tips_Doja5_draw();
@@ -145,6 +136,8 @@ public class GameData {
 		toInt(load("Data/lv.txt")[0], 0, Lv);
 		bgm = new int[8];
 		toInt(load("Data/bgm.txt")[0], 0, bgm);
+		//MapData.chara の行数は static な charaNum(最後のパーティの歩くキャラ数)で決まるので4人分から
+		MapData.charaNum = 4;
 		mD = new MapData(this);
 		meD = new MenuData(this);
 		eD = new EventData();
@@ -237,9 +230,14 @@ public class GameData {
 	//はじめから
 	public void newGame(int n){
 		newChara();
-		eD = new EventData();
+		//eD は MapDraw も持っているので中身だけ新しく
+		eD.eventAlive = new int[EventData.eventAliveNum];
+		eD.eventvariable = new int[EventData.eventNum];
+		eD.shop_up_G = 1;
+		eD.shop_comp_G = 1;
 		PartyNum = 0;
 		chaAdd(1);
+		recover();
 		//最初の持ち物
 		addItem(1);
 		gold = 0;
@@ -610,13 +608,4 @@ public class GameData {
 		return r;
 	}
 
-	//セーブ (saves issue)
-	public bool isSave(){ throw new System.NotImplementedException(); }
-	public void save(int n){ throw new System.NotImplementedException(); }
-	public void loadGame(int n){ throw new System.NotImplementedException(); }
-	public void loadSmallAll(){ throw new System.NotImplementedException(); }
-	public void saveSmallClear(int n){ throw new System.NotImplementedException(); }
-	public void saveSmallClearAll(){ throw new System.NotImplementedException(); }
-	public void saveSelect(int n){ throw new System.NotImplementedException(); }
-	public int getSaveSelect(){ throw new System.NotImplementedException(); }
 }

@@ -2720,13 +2720,13 @@ public class Menu : commonMain
                     if (gD.item[n][5] == 1 && gD.itemOp[n][0] == equip_g)
                     {
                         // Preview of the stat change. The new item's base stat is doubled when
-                        // itemOp column 12 matches PartyChara at the slot index, and each level
+                        // itemOp column 12 matches the shown member's id, and each level
                         // adds 2. The worn item is then subtracted. Example: HP 10 at +1, worn HP
                         // 8 at +0 gives +4.
                         int baksina = 1;
                         if (gD.itemOp[n][12] != -1)
                         {
-                            if (gD.itemOp[n][12] == gD.PartyChara[carsol_equip])
+                            if (gD.itemOp[n][12] == gD.PartyChara[carsol_equipC])
                             {
                                 baksina = 2;
                             }

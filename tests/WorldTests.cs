@@ -73,8 +73,8 @@ public class WorldTests {
 	public void walkingIntoABlockedTileDoesNotMoveTheParty(){
 		start();
 		press(KeyCode.Return, 1);
+		frames(60);
 		press(KeyCode.Return, 1);
-		frames(30);
 		MapData mD = map().mD;
 		press(KeyCode.UpArrow, 8);
 		Assert.Equal(2, mD.chara[0][2]);

@@ -61,8 +61,12 @@ public class RankingServer
 				byte[] b = Encoding.UTF8.GetBytes(body);
 				c.Response.StatusCode = status;
 				c.Response.ContentType = "application/json; charset=utf-8";
-				c.Response.OutputStream.Write(b, 0, b.Length);
-				c.Response.Close();
+				try{
+					c.Response.OutputStream.Write(b, 0, b.Length);
+					c.Response.Close();
+				}catch(HttpListenerException){
+					//the game went away before the answer
+				}
 			}
 		});
 		t.IsBackground = true;

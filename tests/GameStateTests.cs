@@ -1,0 +1,255 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game state through the first commit's Menu, EventDraw and Event, on a new game.
+/// </summary>
+public class GameStateTests {
+	Data data = new Data (new Frame ());
+	Graphics g = new Graphics ();
+	Keys keys = new Keys ();
+	Sound so;
+	GameData gD;
+	My.GameData go;
+
+	// the program is started for its music player and SaveData; the state under test is our own
+	public GameStateTests () {
+		Player.reset ();
+		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-state-" + Guid.NewGuid ().ToString ("N")));
+		GameObject o = new GameObject ("GameData");
+		o.AddComponent<AudioSource> ();
+		o.AddComponent<AudioSource> ();
+		go = o.AddComponent<My.GameData> ();
+		new GameObject ("Canvas").AddComponent<Canvas> ();
+		Player.frame ();
+		data.D_S.seOn = false;
+		so = new Sound (data);
+		gD = new GameData (so);
+		gD.newGame (0);
+	}
+	void press (int k, Func<bool> step) {
+		keys.input (k);
+		step ();
+		for (int i = 0; i < 3; i++) {
+			step ();
+		}
+	}
+	Menu menu () {
+		Menu m = new Menu (new Sene (), data, g, keys, new commonVolumeDraw2 (g, data), gD);
+		m.init ();
+		for (int i = 0; i < 60; i++) {
+			m.exe ();
+		}
+		return m;
+	}
+	void menuKeys (Menu m, params int[] k) {
+		foreach (int x in k) {
+			press (x, () => { m.exe (); return true; });
+		}
+	}
+
+	[Fact]
+	public void newGameStartsWithTheFirstMemberOnTheStartMap () {
+		Assert.Equal (1, gD.PartyNum);
+		Assert.Equal (1, gD.PartyChara[0]);
+		Assert.Equal (1, gD.mD.mapID);
+		Assert.Equal (5, gD.mD.chara[0][0]);
+		Assert.True (gD.changeMap);
+		Assert.Equal (1, gD.CharaItem[0][0]);
+		Assert.Single (gD.mD.chara_img);
+	}
+
+	[Fact]
+	public void menuUsesAnItemOnAHurtMember () {
+		gD.Chara[0][2] = 1;
+		Menu m = menu ();
+		menuKeys (m, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT);
+		Assert.Equal (31, gD.Chara[0][2]);
+		Assert.Equal (0, gD.CharaItemNum[0]);
+	}
+
+	[Fact]
+	public void menuEscapeSkillPaysItsCostOnlyWhereEscapeIsOpen () {
+		gD.CharaSkill[0][0] = 6;
+		Menu m = menu ();
+		menuKeys (m, Display.KEY_RIGHT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT);
+		Assert.False (gD.dassyutuOn);
+		gD.dassyutu[0] = 1;
+		menuKeys (m, Display.KEY_SELECT);
+		Assert.True (gD.dassyutuOn);
+		Assert.Equal (6, gD.Chara[0][4]);
+	}
+
+	[Fact]
+	public void itemShopBuysWithinTheBagLimitAndSells () {
+		EventDraw ed = new EventDraw (gD, keys, data, so);
+		Func<bool> step = () => ed.shop_item (g);
+		ed.shop_item_set (new int[] { 1, 13 });
+		gD.gold = 1000;
+		step ();
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_RIGHT, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (990, gD.gold);
+		Assert.Equal (2, gD.CharaItemNum[0]);
+		for (int i = 2; i < 50; i++) {
+			gD.addItem (1, 0);
+		}
+		press (Display.KEY_RIGHT, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (990, gD.gold);
+		Assert.Equal (50, gD.CharaItemNum[0]);
+		// equipment sells for (sell value + level*10)
+		gD.itemDelete2 (0, 0);
+		gD.addItem (13, 0);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_1, step);
+		press (Display.KEY_1, step);
+		press (Display.KEY_DOWN, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (990 + 160, gD.gold);
+	}
+
+	[Fact]
+	public void aWornDiscountSpecialLowersTheBuyPrice () {
+		gD.addItem (13, 0);
+		gD.equipChange (0, 0, 1);
+		EventDraw ed = new EventDraw (gD, keys, data, so);
+		Func<bool> step = () => ed.shop_item (g);
+		ed.shop_item_set (new int[] { 2 });
+		gD.gold = 100;
+		step ();
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_RIGHT, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (64, gD.gold);
+	}
+
+	[Fact]
+	public void equipmentStatsFollowTheWornItemsAndLevels () {
+		Assert.Equal (10, gD.Chara[0][12]);
+		Assert.Equal (5, gD.Chara[0][10]);
+		gD.addItem (13, 0);
+		gD.equipChange (0, 0, 1);
+		Assert.Equal (14, gD.Chara[0][12]);
+		Assert.Equal (7, gD.Chara[0][10]);
+		Assert.Equal (11, gD.CharaItem[0][1]);
+		gD.gold = 5;
+		EventDraw ed = new EventDraw (gD, keys, data, so);
+		Func<bool> step = () => ed.shop_up (g);
+		step ();
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (2, gD.CharaEquipLv[0][0]);
+		Assert.Equal (16, gD.Chara[0][12]);
+		Assert.Equal (4, gD.gold);
+		gD.equipRemove (0, 0);
+		Assert.Equal (0, gD.Chara[0][12]);
+	}
+
+	[Fact]
+	public void enchantShopPutsTheMaterialsSpecialOnTheWornItem () {
+		gD.itemDelete2 (0, 0);
+		gD.addItem (10, 0);
+		gD.gold = 5;
+		EventDraw ed = new EventDraw (gD, keys, data, so);
+		Func<bool> step = () => ed.shop_comp (g);
+		step ();
+		for (int i = 0; i < 4; i++) {
+			press (Display.KEY_SELECT, step);
+		}
+		Assert.True (gD.ifEqSp (0, 0, 3));
+		Assert.Equal (4, gD.gold);
+		Assert.Equal (0, gD.CharaItemNum[0]);
+	}
+
+	[Fact]
+	public void hotelRecoversForItsPriceOnly () {
+		EventDraw ed = new EventDraw (gD, keys, data, so);
+		Func<bool> step = () => ed.shop_hotel (g);
+		ed.shop_hotel_coin = 20;
+		gD.Chara[0][2] = 1;
+		gD.gold = 10;
+		step ();
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (10, gD.gold);
+		gD.gold = 30;
+		for (int i = 0; i < 8; i++) {
+			press (Display.KEY_SELECT, step);
+			for (int j = 0; j < 60; j++) step ();
+		}
+		Assert.Equal (10, gD.gold);
+		Assert.Equal (35, gD.Chara[0][2]);
+	}
+
+	[Fact]
+	public void highScoreBoardAddsBonusesAndKeepsTheRecord () {
+		gD.bonus[1] = 1;
+		EventDraw ed = new EventDraw (gD, keys, data, so);
+		Func<bool> step = () => ed.shop_score (g);
+		step ();
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.Equal (1000, gD.score);
+		Assert.Equal (1000, go.sd.rankSendData.op_score);
+		Assert.Equal (1000, data.D_SP.hiscore);
+	}
+
+	[Fact]
+	public void eventCommandsChangeTheState () {
+		Event e = new Event (g, gD, keys, data, so);
+		string[] c = { "GOLD", "100", "SCORE", "50", "CHAADD", "2", "ITEMADD", "9", "SKILL", "2,3", "RECOVER", "" };
+		gD.Chara[0][2] = 1;
+		for (int i = 0; i < c.Length; i += 2) {
+			e.cmd = c[i];
+			e.para = c[i + 1];
+			e.main ();
+		}
+		Assert.Equal (100, gD.gold);
+		Assert.Equal (50, gD.score);
+		Assert.Equal (2, gD.PartyChara[1]);
+		Assert.Equal (2, gD.mD.chara_img.Length);
+		Assert.True (gD.ifItemParty (9));
+		Assert.False (gD.ifCharaSkill (1, 3));
+		Assert.Equal (35, gD.Chara[0][2]);
+	}
+
+	[Fact]
+	public void aMemberWhoLeavesKeepsBagAndOrderChanges () {
+		gD.chaAdd (2);
+		gD.addItem (7, 1);
+		gD.chaDel (2);
+		Assert.Equal (1, gD.PartyNum);
+		Assert.Equal (0, gD.CharaItem[1][0]);
+		gD.chaAdd (3);
+		gD.chaAdd (2);
+		gD.partyChange (0, 2);
+		Assert.Equal (new int[] { 2, 3, 1 }, new int[] { gD.PartyChara[0], gD.PartyChara[1], gD.PartyChara[2] });
+		Assert.Equal (7, gD.CharaItem[0][0]);
+		Assert.Equal ("ミナ", gD.CharaS[0][0]);
+	}
+
+	[Fact]
+	public void loopPlayResetKeepsOnlyTheLoopCounterAndOrdinaryItems () {
+		Event e = new Event (g, gD, keys, data, so);
+		gD.eD.eventvariable[3] = 5;
+		gD.waap[0] = 1;
+		gD.score = 100;
+		gD.addItem (16, 0);
+		gD.addItem (16, 0);
+		gD.equipChange (0, 2, 2);
+		e.reset_loopPlay ();
+		Assert.Equal (1, gD.eD.eventvariable[501]);
+		Assert.Equal (0, gD.eD.eventvariable[3]);
+		Assert.Equal (0, gD.waap[0] + gD.score + gD.PartyNum);
+		Assert.Equal (0, gD.tChara[0][19]);
+		Assert.Equal (new int[] { 1, 0, 0 }, new int[] { gD.tCharaItem[0][0], gD.tCharaItem[0][1], gD.tCharaItem[0][2] });
+	}
+}
