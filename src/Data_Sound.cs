@@ -15,11 +15,12 @@ public class Data_Sound {
 	public int volumeStep = 5;
 
 	/// <summary>
-	/// Takes the players from the object "GameData" and loads the music clips bgm0 to bgm15.
+	/// Takes the players from the object "GameData" and loads the music clips bgm0 to bgm12
+	/// (bgm12 the game over).
 	/// </summary>
 	public void load(){
 		aP = GameObject.Find("GameData").GetComponents<AudioSource>();
-		bgm = new AudioClip[16];
+		bgm = new AudioClip[13];
 		for(int i=0;i<bgm.Length;i++){
 			bgm[i] = Resources.Load<AudioClip>(Etc.getSoundPath() + "bgm/bgm" + i);
 		}
