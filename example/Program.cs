@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +21,10 @@ class Program {
 	static string urlNow;
 
 	static void Main () {
+		// "__Internal" (the native brightness functions an iOS build links in) resolves to the
+		// stand-in library stubs/brightness/libbrightness.so, copied beside the program.
+		NativeLibrary.SetDllImportResolver (typeof (iPhoneMyWork).Assembly, (name, asm, path) =>
+			name == "__Internal" ? NativeLibrary.Load (Path.Combine (AppContext.BaseDirectory, "libbrightness.so")) : IntPtr.Zero);
 		GameObject o = new GameObject ("GameData");
 		o.AddComponent<AudioSource> ();
 		o.AddComponent<AudioSource> ();
