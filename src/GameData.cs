@@ -258,6 +258,7 @@ public partial class GameData {
 		dassyutu = new int[4];
 		dassyutuOn = false;
 		waap = new int[waap.Length];
+		angoya = new AngoYaData();
 		waapOff = false;
 		waapOn = new int[4];
 		minitalk = new int[minitalk.Length];
