@@ -11,9 +11,15 @@ using Xunit;
 /// The ranking window (as the title opens it) through the real client against the stand-in
 /// ranking server, started here on 127.0.0.1.
 /// </summary>
-public class RankingTests
+public class RankingTests : IDisposable
 {
 	static int port;
+
+	// A window left open keeps the keys muted; the next test class starts with them on.
+	public void Dispose()
+	{
+		InputKey.allOff(false);
+	}
 	My.GameData gd;
 
 	public RankingTests()
