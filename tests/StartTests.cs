@@ -13,8 +13,10 @@ public class StartTests {
 	static string fresh () {
 		return Path.Combine (Path.GetTempPath (), "lf2b-start-" + Guid.NewGuid ().ToString ("N"));
 	}
+	// a start of the program: fresh objects, and no window left holding the keys
 	void start (string dir) {
 		Player.reset ();
+		InputKey.allOff (false);
 		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", dir);
 		Environment.SetEnvironmentVariable ("LF2B_PLATFORM", null);
 		GameObject o = new GameObject ("GameData");
