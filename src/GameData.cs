@@ -245,6 +245,25 @@ public partial class GameData {
 		scoreP = 0;
 		playStart = System.DateTime.Now.Ticks;
 		playTime();
+		resetFlags();
+		dassyutu = new int[4];
+		waap = new int[waap.Length];
+		angoya = new AngoYaData();
+		minitalk = new int[minitalk.Length];
+		minitalkNum = 0;
+		bonus = new int[bonus.Length];
+		pic = new int[4];
+		eventBgm = -1;
+		sysbgmStop = false;
+		bD.escapeOK = true;
+		//始まりの町 (5,5) 下向き、入った時の自動イベントが動く
+		mD.load(1);
+		mD.startPos(5, 5);
+		mD.chara[0][2] = 0;
+		changeMap = true;
+	}
+	//進行中のイベントと戦闘のフラグを消す(ニューゲームとロード)
+	void resetFlags(){
 		eventOn = false;
 		eventID = 0;
 		eventPos = 0;
@@ -255,25 +274,10 @@ public partial class GameData {
 		buttleToEventOn = false;
 		buttle_bgmID = -1;
 		buttle_loseOK = false;
-		dassyutu = new int[4];
 		dassyutuOn = false;
-		waap = new int[waap.Length];
-		angoya = new AngoYaData();
 		waapOff = false;
 		waapOn = new int[4];
-		minitalk = new int[minitalk.Length];
-		minitalkNum = 0;
-		bonus = new int[bonus.Length];
-		pic = new int[4];
-		eventBgm = -1;
-		sysbgmStop = false;
 		saveOff = false;
-		bD.escapeOK = true;
-		//始まりの町 (5,5) 下向き、入った時の自動イベントが動く
-		mD.load(1);
-		mD.startPos(5, 5);
-		mD.chara[0][2] = 0;
-		changeMap = true;
 	}
 
 	//プレイ時間

@@ -124,20 +124,7 @@ public partial class GameData {
 		for(int i=0;i<angoya.getFlag.Length;i++){
 			angoya.getFlag[i] = get() == 1;
 		}
-		eventOn = false;
-		eventID = 0;
-		eventPos = 0;
-		putEventID = -1;
-		titleOn = false;
-		buttleOn = false;
-		buttleResult = 0;
-		buttleToEventOn = false;
-		buttle_bgmID = -1;
-		buttle_loseOK = false;
-		dassyutuOn = false;
-		waapOff = false;
-		waapOn = new int[4];
-		saveOff = false;
+		resetFlags();
 		setParty();
 		mD.load(get());
 		get(mD.cameraPos);
