@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,51 +8,32 @@ using Xunit;
 /// Over follows a loss. Each test starts the game with a data folder of its own.
 /// </summary>
 public class BattleTests {
-	My.GameData go;
 	LF2b_Canvas cv;
 	GameData gD;
 
 	void start () {
-		Player.reset ();
-		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-battle-" + Guid.NewGuid ().ToString ("N")));
-		GameObject o = new GameObject ("GameData");
-		o.AddComponent<AudioSource> ();
-		o.AddComponent<AudioSource> ();
-		go = o.AddComponent<My.GameData> ();
-		new GameObject ("Canvas").AddComponent<Canvas> ();
-		run (3);
-		cv = go.canvas;
+		cv = Host.start ("battle").canvas;
+		Host.frames (2);
 		Map map = (Map)typeof (LF2b_Canvas).GetField ("map", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (cv);
 		gD = map.gD;
 		gD.newGame (0);
 		gD.changeMap = false;
 		cv.sn.nextSene = cv.sn.MAP;
-		run (3);
-	}
-	static void run (int n) {
-		for (int i = 0; i < n; i++) {
-			Player.frame ();
-		}
-	}
-	static void key (KeyCode k) {
-		Input.setKey (k, true);
-		Player.frame ();
-		Input.setKey (k, false);
-		run (2);
+		Host.frames (3);
 	}
 	// an event-style battle against a group, then SELECT until the scene is no longer the battle
 	void enter (int group) {
 		gD.buttle_enemyID = group;
 		gD.buttleOn = true;
 		for (int i = 0; i < 100 && cv.sn.scene != cv.sn.BUTTLE; i++) {
-			run (1);
+			Host.frames (1);
 		}
 		Assert.Equal (cv.sn.BUTTLE, cv.sn.scene);
 	}
 	void fight (int group) {
 		enter (group);
 		for (int i = 0; i < 300 && cv.sn.nextSene == cv.sn.BUTTLE; i++) {
-			key (KeyCode.Return);
+			Host.key (KeyCode.Return);
 		}
 	}
 
@@ -64,10 +44,10 @@ public class BattleTests {
 		gD.Chara[0][2] = 1;
 		fight (3);
 		Assert.Equal (cv.sn.OVER, cv.sn.nextSene);
-		run (2);
+		Host.frames (2);
 		Assert.Equal (over + 1, RankingSendData.getRankingSendData ().over);
 		for (int i = 0; i < 50 && cv.sn.nextSene == cv.sn.OVER; i++) {
-			key (KeyCode.Return);
+			Host.key (KeyCode.Return);
 		}
 		Assert.Equal (cv.sn.TITLE, cv.sn.nextSene);
 	}
@@ -106,15 +86,15 @@ public class BattleTests {
 		gD.bD.escapeOK = false;
 		enter (0);
 		for (int i = 0; i < 100 && Array.IndexOf (cv.g.screenText (), "にげる") < 0; i++) {
-			key (KeyCode.Return);
+			Host.key (KeyCode.Return);
 		}
-		key (KeyCode.UpArrow);
-		key (KeyCode.Return);
-		run (20);
+		Host.key (KeyCode.UpArrow);
+		Host.key (KeyCode.Return);
+		Host.frames (20);
 		Assert.Contains ("にげられない！", cv.g.screenText ());
 		gD.bD.escapeOK = true;
 		for (int i = 0; i < 20 && cv.sn.nextSene == cv.sn.BUTTLE; i++) {
-			key (KeyCode.Return);
+			Host.key (KeyCode.Return);
 		}
 		Assert.Equal (cv.sn.MAP, cv.sn.nextSene);
 		Assert.Equal (2, gD.buttleResult);

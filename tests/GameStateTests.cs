@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -16,14 +14,7 @@ public class GameStateTests {
 
 	// the program is started for its music player and SaveData; the state under test is our own
 	public GameStateTests () {
-		Player.reset ();
-		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-state-" + Guid.NewGuid ().ToString ("N")));
-		GameObject o = new GameObject ("GameData");
-		o.AddComponent<AudioSource> ();
-		o.AddComponent<AudioSource> ();
-		go = o.AddComponent<My.GameData> ();
-		new GameObject ("Canvas").AddComponent<Canvas> ();
-		Player.frame ();
+		go = Host.start ("state");
 		data.D_S.seOn = false;
 		so = new Sound (data);
 		gD = new GameData (so);

@@ -1,22 +1,7 @@
 using System;
-using System.IO;
 using Xunit;
 
 public class HelperLayerTests {
-	/// <summary>
-	/// The program as the player starts it: the object "GameData" (two players) runs its first
-	/// frame, which makes the canvas and runs its exe.
-	/// </summary>
-	static LF2b_Canvas startCanvas () {
-		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-helper-" + Guid.NewGuid ()));
-		UnityEngine.Player.reset ();
-		UnityEngine.GameObject o = new UnityEngine.GameObject ("GameData");
-		o.AddComponent<UnityEngine.AudioSource> ();
-		o.AddComponent<UnityEngine.AudioSource> ();
-		My.GameData gd = o.AddComponent<My.GameData> ();
-		UnityEngine.Player.frame ();
-		return gd.canvas;
-	}
 	static void press (int key) {
 		commonCanvas.processEvent (commonCanvas.EVENT_TYPE_DOWN, key);
 		commonCanvas.processEvent (commonCanvas.EVENT_TYPE_UP, key);
@@ -24,7 +9,7 @@ public class HelperLayerTests {
 
 	[Fact]
 	public void starKeyRaisesBothVolumesOneStepWrapsPast100AndShowsTheMeter () {
-		LF2b_Canvas c = startCanvas ();
+		LF2b_Canvas c = Host.start ("helper").canvas;
 		Data_Sound ds = c.data.D_S;
 		int step = 100 / ds.volumeStep;
 		ds.bgmVolume = 100 - step;

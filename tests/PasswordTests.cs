@@ -1,13 +1,11 @@
 using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The password gate: EventDraw.shop_pass as Map runs it each frame while the PASS event holds it
 /// open, typed with the cursor keys and SELECT. Passwords from src/Resources/Data/angoya.txt.
 /// </summary>
-public class PasswordTests : IDisposable {
+public class PasswordTests {
 	// the gate's letters row by row; OK is at the end of the bottom row (9, 5)
 	static string[] grid = {"ｱｲｳｴｵﾏﾐﾑﾒﾓ", "ｶｷｸｹｺﾔﾕﾖﾞﾟ", "ｻｼｽｾｿﾗﾘﾙﾚﾛ", "ﾀﾁﾂﾃﾄﾜｦﾝｰ", "ﾅﾆﾇﾈﾉｧｨｩｪｫ", "ﾊﾋﾌﾍﾎｬｭｮ"};
 	GameData gD;
@@ -16,21 +14,12 @@ public class PasswordTests : IDisposable {
 	Graphics g = new Graphics ();
 
 	void open (string platform) {
-		Player.reset ();
-		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-pass-" + Guid.NewGuid ().ToString ("N")));
+		My.GameData gd = Host.start ("pass");
 		Environment.SetEnvironmentVariable ("LF2B_PLATFORM", platform);
-		GameObject o = new GameObject ("GameData");
-		o.AddComponent<AudioSource> ();
-		o.AddComponent<AudioSource> ();
-		My.GameData gd = o.AddComponent<My.GameData> ();
-		Player.frame ();
 		gD = new GameData (commonCanvas.so);
 		gD.newGame (0);
 		ed = new EventDraw (gD, k, gd.canvas.data, commonCanvas.so);
 		ed.shop_pass (g);
-	}
-	public void Dispose () {
-		Environment.SetEnvironmentVariable ("LF2B_PLATFORM", null);
 	}
 	void key (int code) {
 		k.input (code);

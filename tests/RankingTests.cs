@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -11,15 +10,10 @@ using Xunit;
 /// The ranking window (as the title opens it) through the real client against the stand-in
 /// ranking server, started here on 127.0.0.1.
 /// </summary>
-public class RankingTests : IDisposable
+public class RankingTests
 {
 	static int port;
 
-	// A window left open keeps the keys muted; the next test class starts with them on.
-	public void Dispose()
-	{
-		InputKey.allOff(false);
-	}
 	My.GameData gd;
 
 	public RankingTests()
@@ -36,15 +30,7 @@ public class RankingTests : IDisposable
 			RankingServer.start(port);
 		}
 		Environment.SetEnvironmentVariable("LF2B_RANKING_URL", "http://127.0.0.1:" + port + "/");
-		Environment.SetEnvironmentVariable("LF2B_DATA_DIR", Path.Combine(Path.GetTempPath(), "lf2b-ranking-" + Guid.NewGuid()));
-		Player.reset();
-		InputKey.allOff(false);
-		GameObject o = new GameObject("GameData");
-		o.AddComponent<AudioSource>();
-		o.AddComponent<AudioSource>();
-		gd = o.AddComponent<My.GameData>();
-		new GameObject("Canvas").AddComponent<Canvas>();
-		Player.frame();
+		gd = Host.start("ranking");
 	}
 
 	// Title's "ネットランキング"; a first use enters the name and registers it.

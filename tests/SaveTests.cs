@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -12,15 +9,7 @@ public class SaveTests {
 	Sound so;
 
 	void start () {
-		Player.reset ();
-		Environment.SetEnvironmentVariable ("LF2B_DATA_DIR", Path.Combine (Path.GetTempPath (), "lf2b-save-" + Guid.NewGuid ().ToString ("N")));
-		GameObject o = new GameObject ("GameData");
-		o.AddComponent<AudioSource> ();
-		o.AddComponent<AudioSource> ();
-		My.GameData gd = o.AddComponent<My.GameData> ();
-		new GameObject ("Canvas").AddComponent<Canvas> ();
-		Player.frame ();
-		so = new Sound (gd.canvas.data);
+		so = new Sound (Host.start ("save").canvas.data);
 	}
 	GameData played () {
 		GameData a = new GameData (so);

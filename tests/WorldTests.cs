@@ -10,27 +10,11 @@ public class WorldTests {
 	My.GameData gd;
 
 	void start(){
-		Player.reset();
-		string dir = Path.Combine(Path.GetTempPath(), "lf2b-world-" + Guid.NewGuid());
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("LF2B_DATA_DIR", dir);
-		GameObject o = new GameObject("GameData");
-		o.AddComponent<AudioSource>();
-		o.AddComponent<AudioSource>();
-		gd = o.AddComponent<My.GameData>();
-		new GameObject("Canvas").AddComponent<Canvas>();
-		frames(30);
-	}
-	void frames(int n){
-		for(int i=0;i<n;i++){
-			Player.frame();
-		}
+		gd = Host.start("world");
+		Host.frames(29);
 	}
 	void press(KeyCode k, int n){
-		Input.setKey(k, true);
-		frames(n);
-		Input.setKey(k, false);
-		frames(30);
+		Host.key(k, n, 30);
 	}
 	Map map(){
 		return (Map)typeof(LF2b_Canvas).GetField("map", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gd.canvas);
@@ -73,7 +57,7 @@ public class WorldTests {
 	public void walkingIntoABlockedTileDoesNotMoveTheParty(){
 		start();
 		press(KeyCode.Return, 1);
-		frames(60);
+		Host.frames(60);
 		press(KeyCode.Return, 1);
 		MapData mD = map().mD;
 		press(KeyCode.UpArrow, 8);
