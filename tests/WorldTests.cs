@@ -69,6 +69,20 @@ public class WorldTests {
 	}
 
 	[Fact]
+	public void key3PlaysTheQueuedShortTalk(){
+		start();
+		press(KeyCode.Return, 1);
+		Host.frames(60);
+		press(KeyCode.Return, 1);
+		GameData gD = map().gD;
+		Assert.Equal(1, gD.minitalkNum);
+		press(KeyCode.Alpha3, 1);
+		Host.frames(30);
+		Assert.Contains("まずは村の人と話そう。", screen());
+		Assert.Equal(0, gD.minitalkNum);
+	}
+
+	[Fact]
 	public void ifJumpsToItsLabelWhenFalseAndSkipsToItsEndWhenTrue(){
 		int[] v = runScript(901, 0, 0).eD.eventvariable;
 		Assert.Equal(new int[]{0, 1, 1}, new int[]{v[2], v[3], v[4]});
