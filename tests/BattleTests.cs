@@ -38,6 +38,19 @@ public class BattleTests {
 	}
 
 	[Fact]
+	public void walkingInTheFieldMeetsAGroupOfItsArea () {
+		start ();
+		gD.mD.load (2);
+		gD.mD.startPos (3, 10);
+		for (int i = 0; i < 60 && cv.sn.scene != cv.sn.BUTTLE; i++) {
+			Host.key ((i / 3) % 2 == 0 ? KeyCode.DownArrow : KeyCode.UpArrow, 8, 1);
+		}
+		Assert.Equal (cv.sn.BUTTLE, cv.sn.scene);
+		// the field's area 0 groups (0 and 1) both lead with enemy 1
+		Assert.Equal (1, gD.bD.enemy[gD.bD.e[0][0]][0]);
+	}
+
+	[Fact]
 	public void lostBattleShowsGameOverCountsItAndGoesToTheTitle () {
 		start ();
 		int over = RankingSendData.getRankingSendData ().over;
