@@ -13,7 +13,7 @@
 // (Rect)Transform. A field's value is set by the field's type:
 //   string, number, bool           the plain value ("enabled": false, "text": "-----")
 //   GameObject                     a path from the prefab root: "" (the root), "a", "a/b"
-//   a component type               "a/b" (the field's type) or "a/b:UnityEngine.UI.Text"
+//   a component type               "a/b" (the field's type)
 //   Sprite, Texture2D, AudioClip   a Resources path ("Image/okan0")
 //   an array of the above          [ ..., ... ]
 //   Button onClick                 "path:Type.method": a click calls that public method of the
@@ -34,20 +34,7 @@ namespace UnityEngine {
 			if (g != null) {
 				g.transform.SetParent(null);
 				g.kill();
-			} else {
-				((Component)o).gameObject.comps.Remove((Component)o);
 			}
-		}
-		/// <summary>The components of type T on active objects, in the order the objects were made.</summary>
-		public static T[] FindObjectsOfType<T>() where T : Object {
-			List<T> l = new List<T>();
-			foreach (GameObject g in GameObject.all) {
-				if (!g.activeInHierarchy()) continue;
-				foreach (Component c in g.comps) {
-					if (c is T) l.Add((T)(Object)c);
-				}
-			}
-			return l.ToArray();
 		}
 		public static T Instantiate<T>(T original) where T : Object {
 			return Instantiate(original, null);
@@ -196,7 +183,6 @@ namespace UnityEngine {
 	public class TextAsset : Object {
 		internal string file;
 		public string text { get { return File.ReadAllText(file); } }
-		public byte[] bytes { get { return File.ReadAllBytes(file); } }
 	}
 
 	public class AudioClip : Object {}
@@ -239,22 +225,19 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Hash = 35, Asterisk = 42,
+		Return = 13, Hash = 35, Asterisk = 42,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		KeypadMultiply = 268, KeypadEnter = 271,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		F1 = 282, F2,
 		Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3,
 		Joystick1Button4, Joystick1Button5, Joystick1Button6, Joystick1Button7,
 	}
 
-	public enum DeviceOrientation { Unknown, Portrait }
+	public enum DeviceOrientation { Portrait = 1 }
 
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	/// <summary>Key state the host sets; a change shows for the next frame (GetKeyDown/GetKeyUp).</summary>
 	public static class Input {
@@ -271,7 +254,6 @@ namespace UnityEngine {
 				up.Add(key);
 			}
 		}
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
@@ -452,7 +434,7 @@ namespace UnityEngine {
 			if (!typeof(GameObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t)) return Resources.load(s, t);
 			GameObject g = root.Find(path).gameObject;
 			if (t == typeof(GameObject)) return g;
-			return g.get(colon < 0 ? t : type(s.Substring(colon + 1)));
+			return g.get(t);
 		}
 
 		private static Type type(string name) {
@@ -496,7 +478,7 @@ namespace UnityEngine {
 		}
 
 		private static bool runs(MonoBehaviour b) {
-			return b.enabled && b.gameObject.activeInHierarchy() && b.gameObject.comps.Contains(b);
+			return b.enabled && b.gameObject.activeInHierarchy();
 		}
 		private static void call(MonoBehaviour b, string name) {
 			MethodInfo m = b.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes);
