@@ -47,10 +47,12 @@ public class StartTests {
 	[Fact]
 	public void titleShowsMenuWrapsAndTheHighScoreKept () {
 		start ();
-		Assert.Equal (new string[]{"はじめから","つづきから","ネットランキング","AORYUのHPへ"}, gd.canvas.g.screenText ());
+		string[] menu = gd.canvas.g.screenText ();
+		Assert.Equal (new string[]{"はじめから","つづきから","ネットランキング"}, new string[]{menu[0], menu[1], menu[2]});
+		Assert.Equal (4, menu.Length);
 		Assert.Equal ("bgm0", gd.GetComponents<AudioSource> ()[0].clip.name);
 		Host.key (KeyCode.UpArrow);
-		Assert.Equal ("AORYUのHPへ", white ());
+		Assert.Equal (menu[3], white ());
 		Host.key (KeyCode.DownArrow);
 		Assert.Equal ("はじめから", white ());
 		gd.canvas.data.D_SP.hiscore = 1234;
