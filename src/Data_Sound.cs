@@ -15,14 +15,9 @@ public class Data_Sound {
 	public int volumeStep = 5;
 
 	/// <summary>
-	/// Takes the players from the object "GameData" and loads the music clips bgm0 to bgm12
-	/// (bgm12 the game over).
+	/// Takes the players from the object "GameData".
 	/// </summary>
 	public void load(){
 		aP = GameObject.Find("GameData").GetComponents<AudioSource>();
-		bgm = new AudioClip[13];
-		for(int i=0;i<bgm.Length;i++){
-			bgm[i] = Resources.Load<AudioClip>(Etc.getSoundPath() + "bgm/bgm" + i);
-		}
 	}
 }

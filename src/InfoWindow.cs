@@ -13,8 +13,7 @@ public class InfoWindow : MonoBehaviour
 	public static void makeOK(string str, Transform parent = null)
 	{
 		if(parent == null) parent = GameObject.Find("Canvas").transform;
-		GameObject ob = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/InfoWindow"));
-		ob.transform.SetParent(parent);
+		GameObject ob = new MyWork().loadInstantiateUI("Prefabs/InfoWindow", parent);
 		ob.GetComponent<InfoWindow>().text.text = str;
 	}
 

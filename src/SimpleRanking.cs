@@ -52,8 +52,7 @@ public class SimpleRanking
 			first_end = true;
 			return;
 		}
-		ob_nameinput = (GameObject)MonoBehaviour.Instantiate(Resources.Load<GameObject>("Prefabs/nameinput"));
-		ob_nameinput.transform.SetParent(canvas.transform);
+		ob_nameinput = new MyWork().loadInstantiateUI("Prefabs/nameinput", canvas.transform);
 		input_name = ob_nameinput.transform.FindChild("InputField_name").GetComponent<UnityEngine.UI.InputField>();
 		ob_nameinput.transform.FindChild("Button_ok").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(button_ok);
 		ob_nameinput.transform.FindChild("Button_cancel").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(button_cancel);
