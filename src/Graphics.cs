@@ -4,7 +4,8 @@ using UnityEngine;
 /// The DoJa Graphics, kept as records of what is drawn: strings with position and colour, images
 /// by resource name and rectangle, fills, flip mode and alpha. unlock finishes the screen's frame,
 /// and the finished frame is what the screen shows. An opaque fill hides what lies wholly under
-/// it, and a string drawn within a pixel of another replaces it, as pixels would.
+/// it, and a string drawn within a pixel of the same text or of its beginning (a shadow, an
+/// outline, a message typed on letter by letter) covers it, as pixels would; another stays.
 /// </summary>
 public class Graphics {
 	public static int FLIP_NONE = 0;
@@ -70,7 +71,7 @@ public class Graphics {
 		}
 		for(int i=draws.size()-1;i>=0;i--){
 			Draw d = (Draw)draws.elementAt(i);
-			if(d.kind == 0 && Mathf.Abs(d.x - x) <= 1 && Mathf.Abs(d.y - y) <= 1){
+			if(d.kind == 0 && str.StartsWith(d.str, System.StringComparison.Ordinal) && Mathf.Abs(d.x - x) <= 1 && Mathf.Abs(d.y - y) <= 1){
 				draws.removeElementAt(i);
 			}
 		}

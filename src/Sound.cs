@@ -8,7 +8,7 @@ public class Sound {
 		DS = data.D_S;
 	}
 	/// <summary>
-	/// The same id is ignored so the track does not restart; -1 stops the track.
+	/// The same id is ignored so the track does not restart; -1 stops only recording a track.
 	/// </summary>
 	public void BGM(int id){
 		//unity
@@ -16,8 +16,6 @@ public class Sound {
 			DS.bgmID = id;
 			if(id > -1){
 				My.GameData.BGM(Etc.getSoundPath() + "bgm/bgm"+id);
-			}else{
-				tDs.stop(DS.aP[0]);
 			}
 		}
 	}
