@@ -1033,7 +1033,7 @@ public class EventDraw {
 			} else if (keys.num3()) {
 				if (gD.Chara[shop_comp_chara_c][17 + shop_comp_eq_c] > 0) {
 					so.SE(0);
-					shop_comp_sene = 8;
+					shop_comp_sene = 10;
 				}
 			} else if (keys.UP()) {
 				so.SE(1);
@@ -1151,7 +1151,7 @@ public class EventDraw {
 				so.SE(0);
 				shop_comp_sene = 2;
 			}
-		} else if (shop_comp_sene == 8) {
+		} else if (shop_comp_sene == 10) {
 			w_spList = true;
 			naiyouNum = new int[GameData.CharaItemSpMax];
 			for (int i = 0; i < naiyouNum.Length; i++) {

@@ -145,20 +145,68 @@ public class GameStateTests {
 		Assert.Equal (0, gD.Chara[0][12]);
 	}
 
+	// the merchant's script (ev3) run to the shop of the given choice
+	Event merchant (int choice) {
+		Event e = new Event (g, gD, keys, data, so);
+		e.ActiveID = 3;
+		e.load ();
+		while (!e.on_shop && !e.on_shop_up && !e.on_shop_comp) {
+			e.load_cmd ();
+			e.main ();
+			if (e.cmd.Equals ("SELECT")) {
+				e.eDr.tED.select_select = choice;
+			}
+		}
+		return e;
+	}
+	bool shown (string s) {
+		g.unlock ();
+		return Array.IndexOf (g.screenText (), s) >= 0;
+	}
+
 	[Fact]
-	public void enchantShopPutsTheMaterialsSpecialOnTheWornItem () {
-		gD.itemDelete2 (0, 0);
-		gD.addItem (10, 0);
-		gD.gold = 5;
-		EventDraw ed = new EventDraw (gD, keys, data, so);
-		Func<bool> step = () => ed.shop_comp (g);
+	public void enchantShopPutsTheBoughtMaterialsSpecialOnTheWornItem () {
+		gD.gold = 200;
+		// two of the material (the fourth of the merchant's stock) bought into アレン's bag
+		EventDraw ed = merchant (0).eDr;
+		Func<bool> step = () => ed.shop_item (g);
 		step ();
-		for (int i = 0; i < 4; i++) {
-			press (Display.KEY_SELECT, step);
+		foreach (int k in new int[] { Display.KEY_SELECT, Display.KEY_DOWN, Display.KEY_DOWN, Display.KEY_DOWN, Display.KEY_RIGHT, Display.KEY_RIGHT, Display.KEY_SELECT, Display.KEY_SELECT }) {
+			press (k, step);
+		}
+		Assert.Equal (40, gD.gold);
+		Assert.Equal (10, gD.CharaItem[0][1]);
+		ed = merchant (2).eDr;
+		step = () => ed.shop_comp (g);
+		step ();
+		// アレン, his sword, his bag, the material below the herb
+		foreach (int k in new int[] { Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_DOWN, Display.KEY_SELECT }) {
+			press (k, step);
 		}
 		Assert.True (gD.ifEqSp (0, 0, 3));
-		Assert.Equal (4, gD.gold);
-		Assert.Equal (0, gD.CharaItemNum[0]);
+		Assert.Equal (39, gD.gold);
+		Assert.True (shown ("商売上手が付加された！"));
+		// the other stone, two places down (a used slot stays empty)
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_DOWN, step);
+		press (Display.KEY_SELECT, step);
+		Assert.True (shown ("すでに合成されている！"));
+		Assert.Equal (39, gD.gold);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_1, step);
+		press (Display.KEY_1, step);
+		// key 3 lists the sword's specials; 1 goes back to the equipment
+		press (Display.KEY_3, step);
+		Assert.True (shown ("商売上手"));
+		press (Display.KEY_1, step);
+		press (Display.KEY_1, step);
+		Assert.True (shown ("だれの"));
+		gD.gold = 0;
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		Assert.True (shown ("金貨が足りない！"));
 	}
 
 	[Fact]
