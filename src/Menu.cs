@@ -312,6 +312,7 @@ public class Menu : commonMain
                     if (charaChange != carsolChara_main)
                     {
                         gD.partyChange(charaChange, carsolChara_main);
+                        upCharaSkill(CharaSkill);
                     }
 
                 }
@@ -767,8 +768,8 @@ public class Menu : commonMain
                     else if (kind == 9)
                     {
                         // Costs are HP from column 8 and SP from column 9. They are checked
-                        // against and taken from select_charaList, the character picked on the
-                        // main screen, not from carsol_skillC.
+                        // against and taken from select_charaList, which 7 and 9 keep with
+                        // carsol_skillC, the character whose skills are shown.
                         if (gD.Chara[select_charaList][2] >= gD.skill[useSkill][8] && gD.Chara[select_charaList][4] >= gD.skill[useSkill][9] && gD.dassyutu[0] == 1)
                         {
                             gD.dassyutuOn = true;
@@ -1108,6 +1109,7 @@ public class Menu : commonMain
                     {
                         carsol_skillC = gD.PartyNum - 1;
                     }
+                    select_charaList = carsol_skillC;
                 }
             }
             else if (sene == 6)
@@ -1182,6 +1184,7 @@ public class Menu : commonMain
                     {
                         carsol_skillC = 0;
                     }
+                    select_charaList = carsol_skillC;
                 }
             }
             else if (sene == 6)

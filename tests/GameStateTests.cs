@@ -145,6 +145,35 @@ public class GameStateTests {
 		Assert.Equal (0, gD.Chara[0][12]);
 	}
 
+	[Fact]
+	public void aSkillIsPaidByTheMemberWhoseSkillsAreShown () {
+		gD.chaAdd (2);
+		gD.Chara[0][2] = 1;
+		Menu m = menu ();
+		// アレン's skills, 9 to ミナ's, her ヒール on アレン
+		menuKeys (m, Display.KEY_RIGHT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_9, Display.KEY_SELECT, Display.KEY_SELECT);
+		Assert.Equal (10, gD.Chara[0][4]);
+		Assert.Equal (17, gD.Chara[1][4]);
+		Assert.True (gD.Chara[0][2] > 1);
+		// what she cannot pay is refused
+		gD.Chara[0][2] = 1;
+		gD.Chara[1][4] = 2;
+		menuKeys (m, Display.KEY_1, Display.KEY_SELECT, Display.KEY_SELECT);
+		Assert.Equal (1, gD.Chara[0][2]);
+		Assert.Equal (2, gD.Chara[1][4]);
+	}
+
+	[Fact]
+	public void theSkillListFollowsAChangeOfOrder () {
+		gD.chaAdd (2);
+		Menu m = menu ();
+		menuKeys (m, Display.KEY_DOWN, Display.KEY_SELECT, Display.KEY_RIGHT, Display.KEY_SELECT, Display.KEY_UP, Display.KEY_RIGHT, Display.KEY_SELECT, Display.KEY_SELECT);
+		string[] s = g.screenText ();
+		Assert.Contains ("ミナ", s);
+		Assert.Contains ("　ヒール", s);
+		Assert.DoesNotContain ("　斬撃", s);
+	}
+
 	// the merchant's script (ev3) run to the shop of the given choice
 	Event merchant (int choice) {
 		Event e = new Event (g, gD, keys, data, so);
