@@ -76,6 +76,7 @@ public class Buttle : commonMain
 			{
 				// 倒れた敵はとばす
 				so.SE(1);
+				bDr.drawReset();
 				do
 				{
 					carsol = (carsol + m) % max;
@@ -84,11 +85,13 @@ public class Buttle : commonMain
 			else if (keys.SOFT2() && menu > 0)
 			{
 				so.SE(2);
+				bDr.drawReset();
 				carsol = cmd[mem][0];
 				menu = 0;
 			}
 			else if (keys.SELECT())
 			{
+				bDr.drawReset();
 				select();
 			}
 		}
@@ -173,6 +176,7 @@ public class Buttle : commonMain
 		menu = 0;
 		carsol = 0;
 		sene = 1;
+		bDr.drawReset2();
 		do
 		{
 			mem++;
@@ -616,6 +620,31 @@ public class Buttle : commonMain
 					}
 					tDd.drawString(g, com[i], 174, 176 + i * 16);
 				}
+			}
+			if (menu == 1)
+			{
+				// 選んでいるスキルの名前と説明
+				bDr.drawSkillName(g, gD.skillS[list[carsol]][0], 6, 30);
+				bDr.drawSkillEx(g, gD.skillS[list[carsol]][1], 6, 43);
+			}
+			else
+			{
+				// 装備の特殊効果（1行に1つ、999で完成）
+				int k = 0;
+				for (int e = 0; e < 4; e++)
+				{
+					for (int i = 0; i < GameData.CharaItemSpMax; i++)
+					{
+						int n = gD.getSpecialIndex(gD.CharaEquipSp[mem][e][i]);
+						if (n > -1)
+						{
+							bDr.setdrawEquip(k, g, gD.specialS[n][0], 8, 0);
+							k++;
+						}
+					}
+				}
+				bDr.setdrawEquip(999, g, "", 8, 0);
+				bDr.drawEquip(g, 8, 0);
 			}
 		}
 		// メッセージ（2行ずつ、SELECTで次へ）

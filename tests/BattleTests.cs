@@ -114,6 +114,23 @@ public class BattleTests {
 	}
 
 	[Fact]
+	public void theHighlightedSkillsExplanationFollowsTheCursor () {
+		start ();
+		string ex0 = gD.skillS[gD.getSkillIndex (gD.CharaSkillEquip[0][0])][1];
+		string ex1 = gD.skillS[gD.getSkillIndex (gD.CharaSkillEquip[0][1])][1];
+		enter (0);
+		for (int i = 0; i < 100 && Array.IndexOf (cv.g.screenText (), "スキル") < 0; i++) {
+			Host.key (KeyCode.Return);
+		}
+		Host.key (KeyCode.DownArrow);
+		Host.key (KeyCode.Return);
+		Assert.Contains (ex0, cv.g.screenText ());
+		Host.key (KeyCode.DownArrow);
+		Assert.Contains (ex1, cv.g.screenText ());
+		Assert.DoesNotContain (ex0, cv.g.screenText ());
+	}
+
+	[Fact]
 	public void damageHasAFloorOfOne () {
 		start ();
 		Assert.Equal (15, gD.bD.damage (20, 10));
