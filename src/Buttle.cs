@@ -303,6 +303,12 @@ public class Buttle : commonMain
 				menu = 0;
 			}
 		}
+		else if (menu == 4 && cmd[c][0] == 2 && gD.Chara[carsol][2] <= 0)
+		{
+			// メニューと同じく、なにも起きないアイテムは使わずに残す
+			so.SE(2);
+			return;
+		}
 		else
 		{
 			cmd[c][2] = carsol;

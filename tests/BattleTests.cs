@@ -131,6 +131,26 @@ public class BattleTests {
 	}
 
 	[Fact]
+	public void aHealItemOnAFallenMemberIsRefusedAndKept () {
+		start ();
+		gD.chaAdd (2);
+		gD.Chara[1][2] = 0;
+		enter (0);
+		for (int i = 0; i < 100 && Array.IndexOf (cv.g.screenText (), "アイテム") < 0; i++) {
+			Host.key (KeyCode.Return);
+		}
+		Host.key (KeyCode.UpArrow);
+		Host.key (KeyCode.UpArrow);
+		Host.key (KeyCode.Return);
+		Host.key (KeyCode.Return);
+		Host.key (KeyCode.DownArrow);
+		for (int i = 0; i < 20; i++) {
+			Host.key (KeyCode.Return);
+		}
+		Assert.Equal (1, gD.CharaItem[0][0]);
+	}
+
+	[Fact]
 	public void damageHasAFloorOfOne () {
 		start ();
 		Assert.Equal (15, gD.bD.damage (20, 10));
