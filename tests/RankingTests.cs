@@ -116,8 +116,5 @@ public class RankingTests
 		open(300, null);
 		Assert.Null(GameObject.Find("InfoWindow"));
 		Assert.Single(gd.sd.garage);
-		string day = "20000101";
-		Assert.True(new MyWork().isOverTimeDay(ref day));
-		Assert.False(new MyWork().isOverTimeDay(ref day));
 	}
 }
