@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -22,14 +20,10 @@ public class WorldTests {
 	string screen(){
 		return string.Join("\n", gd.canvas.g.screenText());
 	}
-	// Puts the test scripts where Event reads its scripts, then runs one to its END, taking the
-	// given choice at a SELECT.
+	// Runs a test script (the build puts them where Event reads its scripts) to its END, taking
+	// the given choice at a SELECT.
 	GameData runScript(int id, int choice, int var1){
 		start();
-		string to = Path.Combine(AppContext.BaseDirectory, "Resources", "Event", "Events");
-		foreach(string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data", "Event"))){
-			File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
-		}
 		GameData gD = map().gD;
 		gD.eD.eventvariable[1] = var1;
 		Event e = new Event(gd.canvas.g, gD, commonCanvas.keys, gd.canvas.data, commonCanvas.so);
