@@ -124,7 +124,7 @@ public class GameStateTests {
 	}
 
 	[Fact]
-	public void equipmentStatsFollowTheWornItemsAndLevels () {
+	public void equipmentStatsFollowTheWornItems () {
 		Assert.Equal (10, gD.Chara[0][12]);
 		Assert.Equal (5, gD.Chara[0][10]);
 		gD.addItem (13, 0);
@@ -132,17 +132,33 @@ public class GameStateTests {
 		Assert.Equal (14, gD.Chara[0][12]);
 		Assert.Equal (7, gD.Chara[0][10]);
 		Assert.Equal (11, gD.CharaItem[0][1]);
+		gD.equipRemove (0, 0);
+		Assert.Equal (0, gD.Chara[0][12]);
+	}
+
+	[Fact]
+	public void levelUpShopRaisesAWornItemForItsPriceOnly () {
+		gD.addItem (13, 0);
+		gD.equipChange (0, 0, 1);
 		gD.gold = 5;
-		EventDraw ed = new EventDraw (gD, keys, data, so);
-		Func<bool> step = () => ed.shop_up (g);
+		// the event's SHOP_P opens the shop at its price, and the map then runs it each frame
+		Event e = new Event (g, gD, keys, data, so);
+		e.cmd = "SHOP_P";
+		e.para = "5";
+		e.main ();
+		Assert.True (e.on_shop_up);
+		Func<bool> step = () => e.eDr.shop_up (g);
 		step ();
 		press (Display.KEY_SELECT, step);
 		press (Display.KEY_SELECT, step);
 		Assert.Equal (2, gD.CharaEquipLv[0][0]);
 		Assert.Equal (16, gD.Chara[0][12]);
-		Assert.Equal (4, gD.gold);
-		gD.equipRemove (0, 0);
-		Assert.Equal (0, gD.Chara[0][12]);
+		Assert.Equal (0, gD.gold);
+		press (Display.KEY_SELECT, step);
+		press (Display.KEY_SELECT, step);
+		g.unlock ();
+		Assert.Contains ("金貨がたりない！", g.screenText ());
+		Assert.Equal (2, gD.CharaEquipLv[0][0]);
 	}
 
 	[Fact]
