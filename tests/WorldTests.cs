@@ -63,6 +63,18 @@ public class WorldTests {
 	}
 
 	[Fact]
+	public void selectInFrontOfAPersonRunsTheirScript(){
+		start();
+		press(KeyCode.Return, 1);
+		Host.frames(60);
+		press(KeyCode.Return, 1);
+		press(KeyCode.RightArrow, 2);
+		press(KeyCode.RightArrow, 2);
+		press(KeyCode.Return, 1);
+		Assert.Contains("商人「いらっしゃい。」", screen());
+	}
+
+	[Fact]
 	public void key3PlaysTheQueuedShortTalk(){
 		start();
 		press(KeyCode.Return, 1);
