@@ -136,18 +136,33 @@ public class GameStateTests {
 		Assert.Equal (0, gD.Chara[0][12]);
 	}
 
+	// the merchant's script (ev3) run to the shop of the given choice
+	Event merchant (int choice) {
+		Event e = new Event (g, gD, keys, data, so);
+		e.ActiveID = 3;
+		e.load ();
+		while (!e.on_shop && !e.on_shop_up && !e.on_shop_comp) {
+			e.load_cmd ();
+			e.main ();
+			if (e.cmd.Equals ("SELECT")) {
+				e.eDr.tED.select_select = choice;
+			}
+		}
+		return e;
+	}
+	bool shown (string s) {
+		g.unlock ();
+		return Array.IndexOf (g.screenText (), s) >= 0;
+	}
+
 	[Fact]
 	public void levelUpShopRaisesAWornItemForItsPriceOnly () {
 		gD.addItem (13, 0);
 		gD.equipChange (0, 0, 1);
-		gD.gold = 5;
-		// the event's SHOP_P opens the shop at its price, and the map then runs it each frame
-		Event e = new Event (g, gD, keys, data, so);
-		e.cmd = "SHOP_P";
-		e.para = "5";
-		e.main ();
-		Assert.True (e.on_shop_up);
-		Func<bool> step = () => e.eDr.shop_up (g);
+		gD.gold = 1;
+		// the merchant's SHOP_P opens the shop at its price, and the map then runs it each frame
+		EventDraw ed = merchant (1).eDr;
+		Func<bool> step = () => ed.shop_up (g);
 		step ();
 		press (Display.KEY_SELECT, step);
 		press (Display.KEY_SELECT, step);
@@ -156,8 +171,7 @@ public class GameStateTests {
 		Assert.Equal (0, gD.gold);
 		press (Display.KEY_SELECT, step);
 		press (Display.KEY_SELECT, step);
-		g.unlock ();
-		Assert.Contains ("金貨がたりない！", g.screenText ());
+		Assert.True (shown ("金貨がたりない！"));
 		Assert.Equal (2, gD.CharaEquipLv[0][0]);
 	}
 
@@ -188,25 +202,6 @@ public class GameStateTests {
 		Assert.Contains ("ミナ", s);
 		Assert.Contains ("　ヒール", s);
 		Assert.DoesNotContain ("　斬撃", s);
-	}
-
-	// the merchant's script (ev3) run to the shop of the given choice
-	Event merchant (int choice) {
-		Event e = new Event (g, gD, keys, data, so);
-		e.ActiveID = 3;
-		e.load ();
-		while (!e.on_shop && !e.on_shop_up && !e.on_shop_comp) {
-			e.load_cmd ();
-			e.main ();
-			if (e.cmd.Equals ("SELECT")) {
-				e.eDr.tED.select_select = choice;
-			}
-		}
-		return e;
-	}
-	bool shown (string s) {
-		g.unlock ();
-		return Array.IndexOf (g.screenText (), s) >= 0;
 	}
 
 	[Fact]
