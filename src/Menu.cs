@@ -534,8 +534,8 @@ public class Menu : commonMain
                 }
                 else if (sene2 == 9)
                 {
-                    // used is set only when the target's HP or SP is below its maximum. An item
-                    // that would change nothing is kept.
+                    // used is set only when the item restores HP or SP and the target's is below
+                    // its maximum. An item that would change nothing is kept.
                     bool used = false;
                     if (!everyone)
                     {
@@ -543,7 +543,7 @@ public class Menu : commonMain
                         // max HP 200 (Chara 3 + Chara 10) with itemOp[1] = 30 gives +60. The
                         // result is then capped at the maximum.
                         int cL = carsol_cListHpSp;
-                        if (gD.Chara[cL][2] < gD.Chara[cL][3] + gD.Chara[cL][10])
+                        if ((gD.itemOp[useItem][0] > 0 || gD.itemOp[useItem][1] > 0) && gD.Chara[cL][2] < gD.Chara[cL][3] + gD.Chara[cL][10])
                         {
                             used = true;
                             if (gD.itemOp[useItem][1] > 0)
@@ -559,7 +559,7 @@ public class Menu : commonMain
                                 gD.Chara[cL][2] = gD.Chara[cL][3] + gD.Chara[cL][10];
                             }
                         }
-                        if (gD.Chara[cL][4] < gD.Chara[cL][5] + gD.Chara[cL][11])
+                        if ((gD.itemOp[useItem][2] > 0 || gD.itemOp[useItem][3] > 0) && gD.Chara[cL][4] < gD.Chara[cL][5] + gD.Chara[cL][11])
                         {
                             used = true;
                             if (gD.itemOp[useItem][3] > 0)
@@ -582,7 +582,7 @@ public class Menu : commonMain
                         // PartyNum characters.
                         for (int j = 0; j < gD.PartyNum; j++)
                         {
-                            if (gD.Chara[j][2] < gD.Chara[j][3] + gD.Chara[j][10])
+                            if ((gD.itemOp[useItem][0] > 0 || gD.itemOp[useItem][1] > 0) && gD.Chara[j][2] < gD.Chara[j][3] + gD.Chara[j][10])
                             {
                                 used = true;
                                 if (gD.itemOp[useItem][1] > 0)
@@ -598,7 +598,7 @@ public class Menu : commonMain
                                     gD.Chara[j][2] = gD.Chara[j][3] + gD.Chara[j][10];
                                 }
                             }
-                            if (gD.Chara[j][4] < gD.Chara[j][5] + gD.Chara[j][11])
+                            if ((gD.itemOp[useItem][2] > 0 || gD.itemOp[useItem][3] > 0) && gD.Chara[j][4] < gD.Chara[j][5] + gD.Chara[j][11])
                             {
                                 used = true;
                                 if (gD.itemOp[useItem][3] > 0)
@@ -914,7 +914,7 @@ public class Menu : commonMain
                         sene2 = 6;
                         carsol_item = carsol_equip2;
                         page_item = page_equip;
-                        carsolX_item = carsol_equip;
+                        carsolX_item = carsol_equipC;
                     }
                 }
             }

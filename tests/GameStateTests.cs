@@ -250,6 +250,15 @@ public class GameStateTests {
 	}
 
 	[Fact]
+	public void equipmentScreenShowsTheSpecialsOfTheBagItem () {
+		gD.addItem (14, 0);
+		Menu m = menu ();
+		// 装備, アレン, the accessory slot, the ring in his bag, 特能
+		menuKeys (m, Display.KEY_RIGHT, Display.KEY_RIGHT, Display.KEY_RIGHT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_DOWN, Display.KEY_DOWN, Display.KEY_SELECT, Display.KEY_DOWN, Display.KEY_SELECT, Display.KEY_DOWN, Display.KEY_SELECT);
+		Assert.Contains ("しのび足", g.screenText ());
+	}
+
+	[Fact]
 	public void hotelRecoversForItsPriceOnly () {
 		EventDraw ed = new EventDraw (gD, keys, data, so);
 		Func<bool> step = () => ed.shop_hotel (g);
