@@ -1094,9 +1094,9 @@ public class EventDraw {
 				shop_comp_list_c = 0;
 				shop_comp_list_pos = 0;
 			} else if (keys.num3()) {
-				if (gD.ifItemGroup(gD.CharaItem[shop_item_cha_c][shop_item_list_c], 1)) {
+				if (gD.ifItemGroup(gD.CharaItem[shop_comp_chara2_c][shop_comp_list_c], 1)) {
 					so.SE(0);
-					shop_item_sene = 9;
+					shop_comp_sene = 11;
 				}
 			} else if (keys.UP()) {
 				so.SE(1);
@@ -1156,6 +1156,14 @@ public class EventDraw {
 			naiyouNum = new int[GameData.CharaItemSpMax];
 			for (int i = 0; i < naiyouNum.Length; i++) {
 				naiyouNum[i] = gD.CharaEquipSp[shop_comp_chara_c][shop_comp_eq_c][i];
+			}
+		} else if (shop_comp_sene == 11) {
+			// the specials of the bag item under the material cursor; closing goes back to the list
+			w_special = true;
+			w_spList = true;
+			naiyouNum = new int[GameData.CharaItemSpMax];
+			for (int i = 0; i < naiyouNum.Length; i++) {
+				naiyouNum[i] = gD.CharaItemSpecial[shop_comp_chara2_c][shop_comp_list_c][i];
 			}
 		} else if (shop_comp_sene == 9) {
 			w_special = true;
@@ -1300,7 +1308,11 @@ public class EventDraw {
 		// 特殊効果一覧
 		if (w_spList) {
 			if (!shop_specialList(g, naiyouNum)) {
-				shop_comp_sene = 2;
+				if (shop_comp_sene == 11) {
+					shop_comp_sene = 4;
+				} else {
+					shop_comp_sene = 2;
+				}
 			}
 		}
 		

@@ -247,6 +247,18 @@ public class GameStateTests {
 		press (Display.KEY_SELECT, step);
 		press (Display.KEY_SELECT, step);
 		Assert.True (shown ("金貨が足りない！"));
+		// key 3 on a piece of equipment among the materials lists its specials; 1 goes back
+		gD.gold = 1;
+		gD.addItem (14, 0);
+		foreach (int k in new int[] { Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_SELECT, Display.KEY_DOWN, Display.KEY_3 }) {
+			press (k, step);
+		}
+		Assert.True (shown ("しのび足"));
+		press (Display.KEY_1, step);
+		g.unlock ();
+		step ();
+		Assert.True (shown ("まよけの指輪"));
+		Assert.DoesNotContain ("しのび足", g.screenText ());
 	}
 
 	[Fact]
