@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 順位報酬の品: picks a reward item of a tier from the game's item table (Data/item.txt, as
 /// GameData reads it) and names it. A tier t gives any item on sale for at most t*100 gold that is
-/// not a key item (RankingWindow asks tier 2, up to 12 for the last place of a big ranking).
+/// not a key item (RankingWindow asks tier 2, up to 12 for the top places of a big ranking).
 /// </summary>
 public class RankRewardLib
 {

@@ -99,12 +99,13 @@ public class RankingTests
 	}
 
 	[Fact]
-	public void lowerScoreIsNotSent()
+	public void scoreBelowTheRegisteredOneIsNotSent()
 	{
-		gd.sd.rankData.rankData[0].lastScore = 900;
+		gd.sd.rankData.rankData[0].score = 900;
+		gd.sd.rankData.rankData[0].lastScore = 300;
 		open(400, "さぶろう");
 		Assert.Equal(0, gd.sd.rankData.rankData[0].rank);
-		Assert.Equal(0, gd.sd.rankData.rankData[0].score);
+		Assert.Equal(900, gd.sd.rankData.rankData[0].score);
 	}
 
 	[Fact]

@@ -435,9 +435,9 @@ namespace Home
 
 
 			score_hold = 0;
-			// A score is only sent when it beats the last registered one; otherwise registration
+			// A score is only sent when it beats the registered one; otherwise registration
 			// is skipped and the lists are fetched directly.
-			if(gd.sd.rankSendData.op_score > gd.sd.rankData.rankData[rankingIndex].lastScore)
+			if(gd.sd.rankSendData.op_score > gd.sd.rankData.rankData[rankingIndex].score)
 			{
 				gd.sd.rankData.networkBan = false;
 				score_hold = gd.sd.rankSendData.op_score;
@@ -812,9 +812,8 @@ namespace Home
 				{
 					roty = 12;
 				}
-				// Uses integer division, so r / entrynum is 0 for every rank above last place;
-				// roty then collapses to 2 except for the last rank.
-				roty = (roty - 2) * (r / entrynum) + 2;
+				// Like the gold, the tier falls from the top rank's roty to 2 at the last place.
+				roty = (int)((roty - 2) * ((entrynum - (r-1)) * 1.0f / entrynum)) + 2;
 
 				int num = 1;
 				if(entrynum >= 2000 && entrynum < 5000)
