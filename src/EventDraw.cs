@@ -1876,7 +1876,7 @@ public class EventDraw {
 		}
 		
 		// 増加
-		wipe_fade_c_count += Etc.getFrameIncrement();
+		wipe_fade_c_count++;
 		// ループ数を超えたら初期化
 		if (wipe_fade_c_count >= wipe_fade_set_loop) {
 			// Only group 1 ends fully covered. It sets the wait flag so that wipe_fade_wait keeps

@@ -111,16 +111,16 @@ public class MapData {
         return x% tipXline;
     }
     /// <summary>
-    /// Row within the tile sheet. Indices below tipXline*tipYline map straight to row x/tipYline;
+    /// Row within the tile sheet. Indices below tipXline*tipYline map straight to row x/tipXline;
     /// above that, each animated row is followed by tipAnime frame rows, so with the defaults index
     /// 113 gives (11-10)*3+10 = 13.
     /// </summary>
     public int getTipSetY(int x) {
         if (x >= tipXline * tipYline) {
-            int xx = x / tipYline;
+            int xx = x / tipXline;
             x = (xx - tipYline) * tipAnime + tipYline;
         } else {
-            x = x / tipYline;
+            x = x / tipXline;
         }
         return x;
     }

@@ -426,13 +426,13 @@ public class MapDraw
 			{
 				// The balloon sits 1 pixel right and 15 pixels up from its owner's last drawn
 				// position. Column 5 of the balloon entry chooses party (0) or event (1).
-				drawX = (int)(mD.charaOp[target][0] + scrollX + mD.chara[target][3]);
-				drawY = (int)(mD.charaOp[target][1] + scrollY + mD.chara[target][4]);
+				drawX = mD.charaOp[target][0];
+				drawY = mD.charaOp[target][1];
 			}
 			else
 			{
-				drawX = (int)(mD.eventOp[target][0] + scrollX + mD.eventScroll[target][0] + mD.event_walk[target][1]);
-				drawY = (int)(mD.eventOp[target][1] + scrollY + mD.eventScroll[target][1] + mD.event_walk[target][2]);
+				drawX = mD.eventOp[target][0];
+				drawY = mD.eventOp[target][1];
 			}
 			drawX++;
 			drawY -= 15;

@@ -29,7 +29,7 @@ public class tips_Effect_bound {
 			bounds_sene [id] = 1;
 
 		} else if (bounds_sene [id] == 1) {
-			bounds_speed [id] = G * bounds_time [id];
+			bounds_speed [id] = G * (bounds_time [id] - 1);
 			bounds_y [id] += bounds_speed [id];
 			if (bounds_y [id] >= y) {
 				bounds_time [id] = 0;
@@ -73,7 +73,7 @@ public class tips_Effect_bound {
 			bound_sene = 1;
 
 		} else if (bound_sene == 1) {
-			bound_speed = G * bound_time;
+			bound_speed = G * (bound_time - 1);
 			bound_y += bound_speed;
 			if (bound_y >= y) {
 				bound_time = 0;
