@@ -1253,6 +1253,10 @@ public class Event {
 			gD.pic[2] = Integer.parseInt(s[1]);
 			gD.pic[3] = Integer.parseInt(s[2]);
 			
+			// a picture still shown is released before the next replaces it
+			if(gD.pic[0] == 1){
+				gD.img_pic.dispose();
+			}
 			gD.img_pic = tDd.load_image("Image/event/pic"+gD.pic[1]+".gif");
 			
 			gD.pic[0] = 1;

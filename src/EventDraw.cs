@@ -185,6 +185,10 @@ public class EventDraw {
 		// the first call always loads one.
 		if (id != win2_Index) {
 			win2_Index = id;
+			// the previous speaker's face is released before the next is loaded
+			if (img_win2 != null) {
+				img_win2.dispose();
+			}
 			img_win2 = tDd.load_image("Image/event/face" + win2_Index + ".gif");
 		}
 		// Which 50×50 face cell to draw, counted in cells within the speaker's face image.

@@ -439,6 +439,12 @@ public void load_map(int id) {
     }
     //キャラ画像の読み込み max 4
     public void loadImage_event() {
+        // The previous map's event images are disposed before new ones replace them.
+        if (event_img != null) {
+            for (int i = 0; i < event_img.Length; i++) {
+                event_img[i].dispose();
+            }
+        }
         event_img = new Image[eventNum];
         for (int i = 0; i < eventNum; i++) {
             event_img[i] = tDd.load_image("Image/event/c" + eventdata[i][0] + ".gif");
@@ -446,7 +452,11 @@ public void load_map(int id) {
     }
     //イベント画像を読み込む
     public void loadImage_kumo() {
-        // A negative cloud id means no cloud image; 130 is the alpha applied to the overlay.
+        // A negative cloud id means no cloud image; 130 is the alpha applied to the overlay. The
+        // previous cloud image is disposed first, as the layer images are.
+        if (img_kumo != null) {
+            img_kumo.dispose();
+        }
         if (kumo >= 0) {
             img_kumo = tDd.load_image("Image/map/kumo" + kumo + ".gif");
             tDd.setAlpha(img_kumo, 130);

@@ -117,7 +117,7 @@ public class Over : commonMain {
 				// 仲間にしたキャラクターだけ
 				if (gd.ifChara (i + 1) == true) {
 					// 6種あるうちのランダムなキャラ画像を用意
-					int num = w.random (5) + 1;
+					int num = w.random (6) + 1;
 					try{
 						img_c [i] = tDd.load_image ("Image/over/c_" + (i + 1) + "_" + num);
 					}catch(System.Exception){
