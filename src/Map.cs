@@ -297,7 +297,7 @@ public class Map : commonMain
 						// Specials whose type (special[idx][1]) is 40 shift the encounter step
 						// threshold by their first option value, summed over innate and equipped
 						// specials of every party member.
-						int num2 = 0;
+						int encountWalkMax = 0;
 						for (int i = 0; i < gD.PartyNum; i++)
 						{
 							for (int j = 0; j < gD.CharaSpecial[i].Length; j++)
@@ -305,7 +305,7 @@ public class Map : commonMain
 								int specialIndex = gD.getSpecialIndex(gD.CharaSpecial[i][j]);
 								if (specialIndex != -1 && gD.special[specialIndex][1] == 40)
 								{
-									num2 += gD.specialOp[specialIndex][0];
+									encountWalkMax += gD.specialOp[specialIndex][0];
 								}
 							}
 							for (int k = 0; k < gD.CharaEquipSp[i].Length; k++)
@@ -315,7 +315,7 @@ public class Map : commonMain
 									int specialIndex2 = gD.getSpecialIndex(gD.CharaEquipSp[i][k][l]);
 									if (specialIndex2 != -1 && gD.special[specialIndex2][1] == 40)
 									{
-										num2 += gD.specialOp[specialIndex2][0];
+										encountWalkMax += gD.specialOp[specialIndex2][0];
 									}
 								}
 							}
@@ -323,19 +323,19 @@ public class Map : commonMain
 						// The threshold is the map's base steps plus that sum, clamped at 0; for
 						// example a base of 20 with a -25 bonus gives 0, so the very next step
 						// reaches it.
-						num2 = mD.encountWalk + num2;
-						if (num2 < 0)
+						encountWalkMax = mD.encountWalk + encountWalkMax;
+						if (encountWalkMax < 0)
 						{
-							num2 = 0;
+							encountWalkMax = 0;
 						}
 						// Reaching the threshold restarts the count and gives a 50 percent chance
 						// of trying for a battle.
-						if (mD.encountWalkCount >= num2)
+						if (mD.encountWalkCount >= encountWalkMax)
 						{
 							mD.encountWalkCount = 0;
 							if (tCw.kakuritu(50))
 							{
-								int num3 = 0;
+								int groupFound = 0;
 								if (mD.encountAreaNum > 0)
 								{
 									// Area 0 is the map-wide default group list, so the area scan
@@ -365,7 +365,7 @@ public class Map : commonMain
 														if (mD.encountGroup[m][n][2] == mapBack)
 														{
 															bD.loadEnemyGroup(mD.encountGroup[m][n][0]);
-															num3 = 1;
+															groupFound = 1;
 															bD.setBack(mapBack);
 															break;
 														}
@@ -375,18 +375,18 @@ public class Map : commonMain
 														bD.loadEnemyGroup(mD.encountGroup[m][n][0]);
 														int mapBack = mD.getMapBack(mD.chara[0][0], mD.chara[0][1]);
 														bD.setBack(mapBack);
-														num3 = 1;
+														groupFound = 1;
 														break;
 													}
 												}
 											}
 										}
-										if (num3 == 1)
+										if (groupFound == 1)
 										{
 											break;
 										}
 									}
-									if (num3 == 0)
+									if (groupFound == 0)
 									{
 										for (int n = 0; n < mD.encountGroupNum[0]; n++)
 										{
@@ -398,7 +398,7 @@ public class Map : commonMain
 													if (mD.encountGroup[0][n][2] == mapBack)
 													{
 														bD.loadEnemyGroup(mD.encountGroup[0][n][0]);
-														num3 = 1;
+														groupFound = 1;
 														bD.setBack(mapBack);
 														break;
 													}
@@ -408,7 +408,7 @@ public class Map : commonMain
 													bD.loadEnemyGroup(mD.encountGroup[0][n][0]);
 													int mapBack = mD.getMapBack(mD.chara[0][0], mD.chara[0][1]);
 													bD.setBack(mapBack);
-													num3 = 1;
+													groupFound = 1;
 													break;
 												}
 											}
@@ -427,7 +427,7 @@ public class Map : commonMain
 												if (mD.encountGroup[0][n][2] == mapBack)
 												{
 													bD.loadEnemyGroup(mD.encountGroup[0][n][0]);
-													num3 = 1;
+													groupFound = 1;
 													bD.setBack(mapBack);
 													break;
 												}
@@ -437,13 +437,13 @@ public class Map : commonMain
 												bD.loadEnemyGroup(mD.encountGroup[0][n][0]);
 												int mapBack = mD.getMapBack(mD.chara[0][0], mD.chara[0][1]);
 												bD.setBack(mapBack);
-												num3 = 1;
+												groupFound = 1;
 												break;
 											}
 										}
 									}
 								}
-								if (num3 == 1)
+								if (groupFound == 1)
 								{
 									sene = 10;
 								}
@@ -636,9 +636,9 @@ public class Map : commonMain
 				mD.load(eventt.mapID);
 				mD.startPos(eventt.mapPosX, eventt.mapPosY);
 				gD.changeMap = true;
-				for (int num4 = 0; num4 < 20; num4++)
+				for (int i = 0; i < 20; i++)
 				{
-					gD.minitalk[num4] = 0;
+					gD.minitalk[i] = 0;
 				}
 				gD.minitalkNum = 0;
 				MyWork.gcAll();
