@@ -204,17 +204,17 @@ public class Load : commonMain
 					tDd.drawImage(g, windowNo, 0, 30 + i * 59);
 				}
 			}
-			int num = 0;
+			int cursorFrame = 0;
 			if (fC % 8 < 4)
 			{
-				num = 1;
+				cursorFrame = 1;
 			}
-			int num2 = 0;
+			int cursorDy = 0;
 			if (fC % 8 < 4)
 			{
-				num2 = 2;
+				cursorDy = 2;
 			}
-			tDd.drawImage(g, gD.img[0], 220, 65 + select * 59 + num2, 0 + num * 13, 0, 13, 16);
+			tDd.drawImage(g, gD.img[0], 220, 65 + select * 59 + cursorDy, 0 + cursorFrame * 13, 0, 13, 16);
 			if (notice_saveDelete)
 			{
 				tDd.drawImage(g, gD.img[3], (240 - gD.img[3].getWidth()) / 2, (240 - gD.img[3].getHeight()) / 2);
