@@ -46,14 +46,14 @@ public class commonVolumeDraw2 {
 
 
 			tDd.drawImage(g,img,posX,posY,0,0,45,14);
-			int aa = D_S.bgmVolume/(100/D_S.volumeStep);
-			tDd.drawImage(g,img,posX,posY,0,14,14+6*aa,14);
+			int step = D_S.bgmVolume/(100/D_S.volumeStep);
+			tDd.drawImage(g,img,posX,posY,0,14,14+6*step,14);
 			//選択倍率
-			int aa2 = 0;
+			int blink = 0;
 			if(draw_count % 6 < 3 && draw_count < 20){
-				aa2 = 1;
+				blink = 1;
 			}
-			tDd.drawImage(g,img,posX,posY,0+12*aa2,28,12,14);
+			tDd.drawImage(g,img,posX,posY,0+12*blink,28,12,14);
 			draw_count++;
 			if(draw_count > 50){
 				draw_count = 0;
