@@ -50,12 +50,12 @@ public class ButtleDraw
     /// </summary>
     public bool mesAdd()
     {
-        bool a = false;
+        bool taken = false;
         if (mes_v.size() > 0)
         {
             mes_str[0] = (string)mes_v.elementAt(0);
             mes_v.removeElementAt(0);
-            a = true;
+            taken = true;
         }
         else
         {
@@ -66,13 +66,13 @@ public class ButtleDraw
         {
             mes_str[1] = (string)mes_v.elementAt(0);
             mes_v.removeElementAt(0);
-            a = true;
+            taken = true;
         }
         else
         {
             mes_str[1] = "";
         }
-        return a;
+        return taken;
     }
 
     public bool mesOn()

@@ -110,10 +110,10 @@ public class commonBar {
 			score_ef_c--;
 			// The popup slides left 3 per frame and stops with its text right-aligned at 240, 7
 			// pixels per character.
-			int ww = 240-score_ef_pointS.Length*7;
+			int stopX = 240-score_ef_pointS.Length*7;
 			score_ef_x += score_ef_dx;
-			if(score_ef_x < ww){
-				score_ef_x = ww;
+			if(score_ef_x < stopX){
+				score_ef_x = stopX;
 			}
 			string firstS = ExtentionMethod.substring(score_ef_pointS,0,1);
 			if(firstS.Equals("+")){
