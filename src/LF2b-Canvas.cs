@@ -233,31 +233,29 @@ public class LF2b_Canvas : commonCanvas {
   public void exe () {
     // This runs first because firstAction and op, which are read below, come from this input.
     data.D_SP.input ();
-    int ua, ub, uc;
-    string ud, ue, uf;
-    GameData a = new GameData (so);
+    GameData gD = new GameData (so);
     // Saved data is loaded before the scenes are built, so every scene shares one loaded state
     // through data and the GameData instance.
     data.D_S.load ();
-    title   = new Title   (sn, data, g, keys, cVD, a);
-    explain = new Explain (sn, data, g, keys, cVD, a);
-    load    = new Load    (sn, data, g, keys, cVD, a);
-    map     = new Map     (sn, data, g, keys, cVD, a);
-    menu    = new Menu    (sn, data, g, keys, cVD, a);
-    buttle  = new Buttle  (sn, data, g, keys, cVD, a);
-    over    = new Over    (sn, data, g, keys, cVD, a);
-    end     = new End     (sn, data, g, keys, cVD, a);
+    title   = new Title   (sn, data, g, keys, cVD, gD);
+    explain = new Explain (sn, data, g, keys, cVD, gD);
+    load    = new Load    (sn, data, g, keys, cVD, gD);
+    map     = new Map     (sn, data, g, keys, cVD, gD);
+    menu    = new Menu    (sn, data, g, keys, cVD, gD);
+    buttle  = new Buttle  (sn, data, g, keys, cVD, gD);
+    over    = new Over    (sn, data, g, keys, cVD, gD);
+    end     = new End     (sn, data, g, keys, cVD, gD);
     
     
     // On a first launch, all small saves are wiped and slot 0 is chosen before load.select reads
     // the selection back.
     if (data.D_SP.firstAction) {
-      a.saveSmallClearAll ();
+      gD.saveSmallClearAll ();
       //このロジックをここに記載しているのはメモリ節約（200byteくらいきくはず）
-      a.saveSelect (0);
+      gD.saveSelect (0);
     }
     
-    load.select = a.getSaveSelect ();
+    load.select = gD.getSaveSelect ();
     
     // The two stored option values set the sound volume before any scene plays.
     so.volume (data.D_SP.op[0],data.D_SP.op[1]);
