@@ -1,8 +1,8 @@
 using UnityEngine;
 
 public class Keys {
-  public int           KEY  = -222;
-  public int           KEY2  = -222;
+  public int           KEY  = KEY_RESET_VALUE;
+  public int           KEY2  = KEY_RESET_VALUE;
   /// <summary>
   /// This must differ from every Display key code, or an idle state would read as a press.
   /// </summary>

@@ -21,7 +21,7 @@ public class commonCanvas {
 		so = new Sound(data);
 	}
 
-	private int key = -222;
+	private int key = Keys.KEY_RESET_VALUE;
 
 	public static Keys keys = new Keys();
 
