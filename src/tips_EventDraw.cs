@@ -50,7 +50,7 @@ public class tips_EventDraw
 	/// </summary>
 	public bool mes(Graphics g, string[] str, int x, int y, int s, Image img)
 	{
-		bool flag = false;
+		bool waitKey = false;
 		if (mes_sene == 0)
 		{
 			mes_str = str;
@@ -139,7 +139,7 @@ public class tips_EventDraw
 		{
 			// Once the text is complete the buffer is not redrawn; only the blinking prompt is
 			// added.
-			flag = true;
+			waitKey = true;
 			if (mes_key)
 			{
 				mes_key = false;
@@ -165,7 +165,7 @@ public class tips_EventDraw
 			mes_key = false;
 			return false;
 		}
-		if (!flag)
+		if (!waitKey)
 		{
 			for (int k = 0; k < mes_strP.Length; k++)
 			{
@@ -175,15 +175,15 @@ public class tips_EventDraw
 			tDd.setTransparentEnabled(mes_img, true);
 		}
 		tDd.drawImage(g, mes_img, x, y - 13);
-		if (flag)
+		if (waitKey)
 		{
-			int num = 0;
+			int frame = 0;
 			// The prompt alternates between the two halves of img every 4 frames.
 			if (mes_count % 8 < 4)
 			{
-				num = 1;
+				frame = 1;
 			}
-			tDd.drawImage(g, img, (240 - img.getWidth() / 2) / 2, y + (str.Length - 1) * 13 + 1, 0 + img.getWidth() / 2 * num, 0, img.getWidth() / 2, img.getHeight());
+			tDd.drawImage(g, img, (240 - img.getWidth() / 2) / 2, y + (str.Length - 1) * 13 + 1, 0 + img.getWidth() / 2 * frame, 0, img.getWidth() / 2, img.getHeight());
 		}
 		mes_count++;
 		// Wraps the counter so that the modulo blink never meets an overflow.
@@ -207,9 +207,9 @@ public class tips_EventDraw
 	public bool win(Graphics g, Image img, int x, int y, bool a)
 	{
 		// Steps scale with the frame increment so that speed does not depend on frame rate.
-		int num = 15 * Etc.getFrameIncrement();
-		int num2 = x + img.getWidth() / 2;
-		int num3 = y + img.getHeight() / 2;
+		int step = 15 * Etc.getFrameIncrement();
+		int centerX = x + img.getWidth() / 2;
+		int centerY = y + img.getHeight() / 2;
 		if (win_sene == 0)
 		{
 			win_X = x + img.getWidth() / 2;
@@ -219,10 +219,10 @@ public class tips_EventDraw
 		}
 		else if (win_sene == 1)
 		{
-			win_X -= num;
+			win_X -= step;
 			// Y moves a third as far as X, so the window grows from its centre toward its real
 			// size.
-			win_Y -= num / 3;
+			win_Y -= step / 3;
 			win_a += 30 * Etc.getFrameIncrement();
 			if (win_a > 255)
 			{
@@ -253,22 +253,22 @@ public class tips_EventDraw
 		else if (win_sene == 3)
 		{
 			// Closing runs twice as fast as opening.
-			win_X += num * 2;
-			win_Y += num * 2 / 3;
+			win_X += step * 2;
+			win_Y += step * 2 / 3;
 			win_a -= 30 * Etc.getFrameIncrement();
 			if (win_a < 0)
 			{
 				win_a = 0;
 			}
-			if (win_X > num2)
+			if (win_X > centerX)
 			{
-				win_X = num2;
+				win_X = centerX;
 			}
-			if (win_Y > num3)
+			if (win_Y > centerY)
 			{
-				win_Y = num3;
+				win_Y = centerY;
 			}
-			if (win_X == num2 && win_Y == num3 && win_a == 0)
+			if (win_X == centerX && win_Y == centerY && win_a == 0)
 			{
 				win_sene = 999;
 			}
@@ -288,13 +288,13 @@ public class tips_EventDraw
 		}
 		// The drawn size is twice the distance from the centre, which gives the full image when
 		// win_X equals x.
-		int num4 = (num2 - win_X) * 2;
-		int num5 = (num3 - win_Y) * 2;
+		int width = (centerX - win_X) * 2;
+		int height = (centerY - win_Y) * 2;
 		if (a)
 		{
 			img.setAlpha(win_a);
 		}
-		tDd.drawScaledImage(g, img, win_X, win_Y, num4, num5, 0, 0, img.getWidth(), img.getHeight());
+		tDd.drawScaledImage(g, img, win_X, win_Y, width, height, 0, 0, img.getWidth(), img.getHeight());
 		return true;
 	}
 
