@@ -226,7 +226,7 @@ public class Event {
 		// with the same label, and chain through further IF_0 labels that follow directly.
 		if(cmd.Equals("IF_0")){
 			
-			string sss = para;
+			string label = para;
 			
 			while(true){
 				
@@ -234,14 +234,14 @@ public class Event {
 				para = ExtentionMethod.substring(data[pos],data[pos].IndexOf(':')+1);
 				pos++;
 				
-				if(cmd.Equals("IF_END") && sss.Equals(para)){
+				if(cmd.Equals("IF_END") && label.Equals(para)){
 					
 					cmd = ExtentionMethod.substring(data[pos],0,data[pos].IndexOf(':'));
 					para = ExtentionMethod.substring(data[pos],data[pos].IndexOf(':')+1);
 					pos++;
 					
 					if(cmd.Equals("IF_0")){
-						sss = para;
+						label = para;
 					}else{
 						break;
 					}
@@ -368,26 +368,26 @@ public class Event {
 			//選択用id
 			select_ID = Integer.parseInt(s[0]);
 			
-			// Empty choice texts are dropped; datadata keeps only the first sssnum entries, so
+			// Empty choice texts are dropped; choices keeps only the first textNum entries, so
 			// empty entries are assumed to come last.
-			string[] sss = new string[s.Length-1];
-			int sssnum = 0;
+			string[] texts = new string[s.Length-1];
+			int textNum = 0;
 			for(int i=0;i<s.Length-1;i++){
 				//空で無い
 				if(s[i+1].Length > 0){
-					sss[i] = s[i+1];
-					sssnum++;
+					texts[i] = s[i+1];
+					textNum++;
 				}
 			}
-			string[] datadata = new string[sssnum];
-			for(int i=0;i<datadata.Length;i++){
-				datadata[i] = sss[i];
+			string[] choices = new string[textNum];
+			for(int i=0;i<choices.Length;i++){
+				choices[i] = texts[i];
 			}
 			
 			select_skip = true;
 			
 			//選択肢
-			eDr.select_set(datadata);
+			eDr.select_set(choices);
 			
 			//カーソル初期化
 			eDr.tED.select_select = 0;
