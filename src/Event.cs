@@ -684,9 +684,9 @@ public class Event {
 				case 3:
 					
 					//データ取得
-					int iLabel = Integer.parseInt(s[2]);
+					int itemID = Integer.parseInt(s[2]);
 					
-					if(gD.ifItemParty(iLabel)){
+					if(gD.ifItemParty(itemID)){
 						jump = false;
 					}
 					
@@ -696,36 +696,36 @@ public class Event {
 				case 4:
 			
 					//データ取得
-					int[] ss = new int[2];
-					for(int i=0;i<ss.Length;i++){
-						ss[i] = Integer.parseInt(s[2+i]);
+					int[] goldIf = new int[2];
+					for(int i=0;i<goldIf.Length;i++){
+						goldIf[i] = Integer.parseInt(s[2+i]);
 					}
 					
 					//等しい
-					if(ss[0] == 0){
+					if(goldIf[0] == 0){
 						
-						if(gD.gold == ss[1]){
+						if(gD.gold == goldIf[1]){
 							jump = false;
 						}
 						
 					//より小さい
-					}else if(ss[0] == 1){
+					}else if(goldIf[0] == 1){
 						
-						if(gD.gold < ss[1]){
+						if(gD.gold < goldIf[1]){
 							jump = false;
 						}
 						
 					//より大きい
-					}else if(ss[0] == 2){
+					}else if(goldIf[0] == 2){
 						
-						if(gD.gold > ss[1]){
+						if(gD.gold > goldIf[1]){
 							jump = false;
 						}
 						
 					//違う
-					}else if(ss[0] == 3){
+					}else if(goldIf[0] == 3){
 						
-						if(gD.gold != ss[1]){
+						if(gD.gold != goldIf[1]){
 							jump = false;
 						}
 					
@@ -737,22 +737,22 @@ public class Event {
 				case 5:
 					
 					//データ取得
-					int[] s2 = new int[2];
-					for(int i=0;i<s2.Length;i++){
-						s2[i] = Integer.parseInt(s[2+i]);
+					int[] charaIf = new int[2];
+					for(int i=0;i<charaIf.Length;i++){
+						charaIf[i] = Integer.parseInt(s[2+i]);
 					}
 					
 					//いる
-					if(s2[0] == 0){
+					if(charaIf[0] == 0){
 						
-						if(gD.ifChara(s2[1])){
+						if(gD.ifChara(charaIf[1])){
 							jump = false;
 						}
 						
 					//いない
-					}else if(s2[0] == 1){
+					}else if(charaIf[0] == 1){
 						
-						if(! gD.ifChara(s2[1])){
+						if(! gD.ifChara(charaIf[1])){
 							jump = false;
 						}
 					}
@@ -763,36 +763,36 @@ public class Event {
 				case 6:
 			
 					//データ取得
-					int[] a6 = new int[2];
-					for(int i=0;i<a6.Length;i++){
-						a6[i] = Integer.parseInt(s[2+i]);
+					int[] partyIf = new int[2];
+					for(int i=0;i<partyIf.Length;i++){
+						partyIf[i] = Integer.parseInt(s[2+i]);
 					}
 					
 					//等しい
-					if(a6[0] == 0){
+					if(partyIf[0] == 0){
 						
-						if(gD.PartyNum == a6[1]){
+						if(gD.PartyNum == partyIf[1]){
 							jump = false;
 						}
 						
 					//より小さい
-					}else if(a6[0] == 1){
+					}else if(partyIf[0] == 1){
 						
-						if(gD.PartyNum < a6[1]){
+						if(gD.PartyNum < partyIf[1]){
 							jump = false;
 						}
 						
 					//より大きい
-					}else if(a6[0] == 2){
+					}else if(partyIf[0] == 2){
 						
-						if(gD.PartyNum > a6[1]){
+						if(gD.PartyNum > partyIf[1]){
 							jump = false;
 						}
 						
 					//違う
-					}else if(a6[0] == 3){
+					}else if(partyIf[0] == 3){
 						
-						if(gD.PartyNum != a6[1]){
+						if(gD.PartyNum != partyIf[1]){
 							jump = false;
 						}
 					
@@ -804,36 +804,36 @@ public class Event {
 				case 7:
 			
 					//データ取得
-					int[] a7 = new int[2];
-					for(int i=0;i<a7.Length;i++){
-						a7[i] = Integer.parseInt(s[2+i]);
+					int[] scoreIf = new int[2];
+					for(int i=0;i<scoreIf.Length;i++){
+						scoreIf[i] = Integer.parseInt(s[2+i]);
 					}
 					
 					//等しい
-					if(a7[0] == 0){
+					if(scoreIf[0] == 0){
 						
-						if(gD.score == a7[1]){
+						if(gD.score == scoreIf[1]){
 							jump = false;
 						}
 						
 					//より小さい
-					}else if(a7[0] == 1){
+					}else if(scoreIf[0] == 1){
 						
-						if(gD.score < a7[1]){
+						if(gD.score < scoreIf[1]){
 							jump = false;
 						}
 						
 					//より大きい
-					}else if(a7[0] == 2){
+					}else if(scoreIf[0] == 2){
 						
-						if(gD.score > a7[1]){
+						if(gD.score > scoreIf[1]){
 							jump = false;
 						}
 						
 					//違う
-					}else if(a7[0] == 3){
+					}else if(scoreIf[0] == 3){
 						
-						if(gD.score != a7[1]){
+						if(gD.score != scoreIf[1]){
 							jump = false;
 						}
 					
