@@ -582,13 +582,13 @@ public class Event {
 			string label = s[0];
 			
 			//種類
-			int sslabel = Integer.parseInt(s[1]);
+			int kind = Integer.parseInt(s[1]);
 			
 			//今いるところから飛ぶか
 			bool jump = true;
 			
 			//分岐処理
-			switch(sslabel){
+			switch(kind){
 				
 				//イベント変数 == ***
 				case 0:
