@@ -1457,7 +1457,7 @@ public class EventDraw {
 		
 		
 		// 表示順と文字の配置が違うので、うまく置き換え
-		string[][] data = {
+		string[][] kana = {
 			new string[] {"ｱ","ｲ","ｳ","ｴ","ｵ","ﾏ","ﾐ","ﾑ","ﾒ","ﾓ"},
 			new string[] {"ｶ","ｷ","ｸ","ｹ","ｺ","ﾔ","ﾕ","ﾖ","ﾞ","ﾟ"},
 			new string[] {"ｻ","ｼ","ｽ","ｾ","ｿ","ﾗ","ﾘ","ﾙ","ﾚ","ﾛ"},
@@ -1478,7 +1478,7 @@ public class EventDraw {
 				so.SE(0);
 				// "OK" submits only when at least one character has been entered. On Android and
 				// iOS players, passwords are refused before checking.
-				if (shop_pass_pass.Length > 0 && data[shop_pass_cY][shop_pass_cX].Equals("OK")) {
+				if (shop_pass_pass.Length > 0 && kana[shop_pass_cY][shop_pass_cX].Equals("OK")) {
 					// 暗号判定
 					if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer) {
 						shop_pass_sene = 6;
@@ -1515,9 +1515,9 @@ public class EventDraw {
 							shop_pass_sene = 4;
 						}
 					}
-				} else if (shop_pass_pass.Length < 15 && data[shop_pass_cY][shop_pass_cX].Length > 0 && !data[shop_pass_cY][shop_pass_cX].Equals("OK")) {
+				} else if (shop_pass_pass.Length < 15 && kana[shop_pass_cY][shop_pass_cX].Length > 0 && !kana[shop_pass_cY][shop_pass_cX].Equals("OK")) {
 					
-					shop_pass_pass += data[shop_pass_cY][shop_pass_cX];
+					shop_pass_pass += kana[shop_pass_cY][shop_pass_cX];
 					
 				}
 			} else if (keys.num1()) {
@@ -1605,7 +1605,7 @@ public class EventDraw {
 			tDd.drawImage(g, img_shop[0], x, y, 0, 0, 141, 94);
 			
 			// カタカナ
-			string[][] data2 = {
+			string[][] kanaDraw = {
 				new string[] {"ア","イ","ウ","エ","オ","マ","ミ","ム","メ","モ"},
 				new string[] {"カ","キ","ク","ケ","コ","ヤ","ユ","ヨ","゛","ﾟ"},
 				new string[] {"サ","シ","ス","セ","ソ","ラ","リ","ル","レ","ロ"},
@@ -1625,7 +1625,7 @@ public class EventDraw {
 					if (j == 5) {
 						str += "　";
 					}
-					str += data2[i][j];
+					str += kanaDraw[i][j];
 					tDd.drawStringKage(g, str, x + 5, y + 18 + 12 + 12 * i);
 				}
 			}
@@ -1674,19 +1674,19 @@ public class EventDraw {
 			
 			shop_score_str1 = "スコアボーナス";
 			shop_score_str2 = "";
-			string[][] data = tCw.outKanmaAll(tCw.StringLineAll(ttl.load_txt("Data/bonus.txt")));
-			shop_score_bonusName = new string[data.Length]; 
-			shop_score_score = new int[data.Length];
+			string[][] bonusLines = tCw.outKanmaAll(tCw.StringLineAll(ttl.load_txt("Data/bonus.txt")));
+			shop_score_bonusName = new string[bonusLines.Length]; 
+			shop_score_score = new int[bonusLines.Length];
 			int j = 0;
 			// Skips lines whose first field starts with "//", and packs the remaining lines from
 			// index 0 using j. The arrays are sized to the full line count, so any trailing slots
 			// stay null or 0. Each first field needs at least two characters for the substring
 			// check.
-			for (int i = 0; i < data.Length; i++) {
-				if (data[i][0].substring(0, 2).Equals("//")) continue;
-				shop_score_bonusName[j] = data[i][0];
+			for (int i = 0; i < bonusLines.Length; i++) {
+				if (bonusLines[i][0].substring(0, 2).Equals("//")) continue;
+				shop_score_bonusName[j] = bonusLines[i][0];
 				// The second comma-separated field is the score. It must parse as an integer.
-				shop_score_score[j] = Integer.parseInt(data[i][1]);
+				shop_score_score[j] = Integer.parseInt(bonusLines[i][1]);
 				j++;
 			}
 		}
