@@ -1822,21 +1822,21 @@ public class EventDraw {
 	
 	// ワイプ/FadeIn : FadeOut
 	public void wipe_fade_set(string[] str) {
-		int[] sN = new int[str.Length];
-		for (int i = 0; i < sN.Length; i++) {
-			sN[i] = Integer.parseInt(str[i]);
+		int[] para = new int[str.Length];
+		for (int i = 0; i < para.Length; i++) {
+			para[i] = Integer.parseInt(str[i]);
 		}
 		// Argument order is group (0 or 1), then red, green and blue, then length in frames. All
 		// five must parse as integers.
-		wipe_fade_set_group = sN[0];
-		wipe_fade_set_R = sN[1];
-		wipe_fade_set_G = sN[2];
-		wipe_fade_set_B = sN[3];
+		wipe_fade_set_group = para[0];
+		wipe_fade_set_R = para[1];
+		wipe_fade_set_G = para[2];
+		wipe_fade_set_B = para[3];
 		// Converts the requested length from frames into calls, because each call advances by
 		// Etc.getFrameIncrement() frames. For example, 30 frames with an increment of 2 gives 15
 		// calls. It never goes below 1, which also keeps the division in wipe_fade from ever
 		// dividing by zero.
-		wipe_fade_set_loop = sN[4]/Etc.getFrameIncrement();
+		wipe_fade_set_loop = para[4]/Etc.getFrameIncrement();
 		if (wipe_fade_set_loop < 1) {
 			wipe_fade_set_loop = 1;
 		}
@@ -1905,14 +1905,14 @@ public class EventDraw {
 	
 	// 画面振動
 	public void shake_set(string[] str) {
-		int[] sN = new int[str.Length];
-		for (int i = 0; i < sN.Length; i++) {
-			sN[i] = Integer.parseInt(str[i]);
+		int[] para = new int[str.Length];
+		for (int i = 0; i < para.Length; i++) {
+			para[i] = Integer.parseInt(str[i]);
 		}
 		// The first argument is the duration in frames and the second is the shake distance in
 		// pixels. Both must be integers.
-		shake_set_loop = sN[0];
-		shake_set_w = sN[1];
+		shake_set_loop = para[0];
+		shake_set_w = para[1];
 		shake_c_count = 0;
 		shake_on = true;
 	}
@@ -1925,25 +1925,25 @@ public class EventDraw {
 		int x = 0;
 		int y = 0;
 		
-		// The four directions are down, left, up and right, each offset by shake_set_w pixels. x2
-		// and y2 must stay the same length and in the same order.
-		int[] x2 = {0, -shake_set_w,         0, shake_set_w};
-		int[] y2 = {shake_set_w,         0, -shake_set_w,         0};
+		// The four directions are down, left, up and right, each offset by shake_set_w pixels. dx
+		// and dy must stay the same length and in the same order.
+		int[] dx = {0, -shake_set_w,         0, shake_set_w};
+		int[] dy = {shake_set_w,         0, -shake_set_w,         0};
 		
-		int t;
+		int hoko;
 		// Redraws until the direction differs from the previous one, so two frames in a row never
 		// use the same offset and the image visibly moves every frame. This relies on randNum(4)
 		// returning values in 0–3.
 		while (true) {
-			t = tCw.randNum(4);
-			if (t != shake_c_hoko) {
-				shake_c_hoko = t;
+			hoko = tCw.randNum(4);
+			if (hoko != shake_c_hoko) {
+				shake_c_hoko = hoko;
 				break;
 			}
 		}
 		
-		x += x2[shake_c_hoko];
-		y += y2[shake_c_hoko];
+		x += dx[shake_c_hoko];
+		y += dy[shake_c_hoko];
 		
 		tDd.drawImage(g, img, x, y);
 		
