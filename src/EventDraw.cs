@@ -224,12 +224,12 @@ public class EventDraw {
 	
 	
 	// ショップ/自由売買・購入
-	public void shop_item_set(int[] x) {
-		shop_item_list = new int[x.Length];
-		for (int i = 0; i < x.Length; i++) {
+	public void shop_item_set(int[] list) {
+		shop_item_list = new int[list.Length];
+		for (int i = 0; i < list.Length; i++) {
 			// The shop's stock is copied, so later changes to the caller's array do not affect the
 			// open shop.
-			shop_item_list[i] = x[i];
+			shop_item_list[i] = list[i];
 		}
 	}
 	// return;
@@ -706,7 +706,7 @@ public class EventDraw {
 	// 特殊効果一覧
 	// return;
 	// true:continue false:break;
-	public bool shop_specialList(Graphics g, int[] x) {
+	public bool shop_specialList(Graphics g, int[] spNo) {
 		bool r = true;
 		
 		// The effect list loads its own images the first time it is drawn and frees them when it
@@ -749,12 +749,12 @@ public class EventDraw {
 		tDd.drawImage(g, img_shop2[1], 67, y + 15 + 12 * shop_specialList_c, 0, 137, 113, 9);
 		int spIndex = -1;
 		string naiyou = "";
-		for (int i = 0; i < x.Length; i++) {
+		for (int i = 0; i < spNo.Length; i++) {
 			spIndex = -1;
 			naiyou = "";
 			// Zero means the slot is empty, and an empty slot is drawn as a blank line.
-			if (x[i] > 0) {
-				spIndex = gD.getSpecialIndex(x[i]);
+			if (spNo[i] > 0) {
+				spIndex = gD.getSpecialIndex(spNo[i]);
 				naiyou = gD.specialS[spIndex][0];
 			}
 			tDd.drawStringKage(g, naiyou, 66, y + 12 + 12 + 12*i);
@@ -765,8 +765,8 @@ public class EventDraw {
 		naiyou = "";
 		// The cursor can be past the end of a shorter effect array, so this index is checked
 		// before reading.
-		if (shop_specialList_c < x.Length && x[shop_specialList_c] > 0) {
-			spIndex = gD.getSpecialIndex(x[shop_specialList_c]);
+		if (shop_specialList_c < spNo.Length && spNo[shop_specialList_c] > 0) {
+			spIndex = gD.getSpecialIndex(spNo[shop_specialList_c]);
 			naiyou = gD.specialS[spIndex][1];
 		}
 		tDd.drawStringKage(g, naiyou, (240 - img_shop2[0].getWidth())/2 + 5, y + 138 + 12 + 1);
