@@ -921,15 +921,15 @@ public class EventDraw {
 			for (int i = 0; i < 4; i++) {
 				itemIndex = 0;
 				gD.getItemIndex(gD.Chara[shop_up_chara_c][17 + i]);
-				string Lv = "";
+				string eqName = "";
 				if (gD.Chara[shop_up_chara_c][17 + i] > 0) {
 					itemIndex = gD.getItemIndex(gD.Chara[shop_up_chara_c][17 + i]);
 					if (gD.CharaEquipLv[shop_up_chara_c][i] > 0) {
-						Lv = gD.itemS[itemIndex][0] + "+" + gD.CharaEquipLv[shop_up_chara_c][i];
+						eqName = gD.itemS[itemIndex][0] + "+" + gD.CharaEquipLv[shop_up_chara_c][i];
 					}else{
-						Lv = gD.itemS[itemIndex][0];
+						eqName = gD.itemS[itemIndex][0];
 					}
-					tDd.drawStringKage(g, Lv, x + 67 + 20, y + 2 + 12 + 13 * i - 1);
+					tDd.drawStringKage(g, eqName, x + 67 + 20, y + 2 + 12 + 13 * i - 1);
 				}
 			}
 			
@@ -1216,15 +1216,15 @@ public class EventDraw {
 			for (int i = 0; i < 4; i++) {
 				itemIndex = 0;
 				gD.getItemIndex(gD.Chara[shop_comp_chara_c][17 + i]);
-				string Lv = "";
+				string eqName = "";
 				if (gD.Chara[shop_comp_chara_c][17 + i] > 0) {
 					itemIndex = gD.getItemIndex(gD.Chara[shop_comp_chara_c][17 + i]);
 					if (gD.CharaEquipLv[shop_comp_chara_c][i] > 0) {
-						Lv = gD.itemS[itemIndex][0] + "+" + gD.CharaEquipLv[shop_comp_chara_c][i];
+						eqName = gD.itemS[itemIndex][0] + "+" + gD.CharaEquipLv[shop_comp_chara_c][i];
 					}else{
-						Lv = gD.itemS[itemIndex][0];
+						eqName = gD.itemS[itemIndex][0];
 					}
-					tDd.drawStringKage(g, Lv, x + 67 + 20, y + 2 + 12 + 13 * i - 1);
+					tDd.drawStringKage(g, eqName, x + 67 + 20, y + 2 + 12 + 13 * i - 1);
 				}
 			}
 			
