@@ -2314,16 +2314,16 @@ public class Menu : commonMain
                     // Experience still needed: the sum of Lv[0] to Lv[level-1] minus the current
                     // exp in Chara column 16. Example: Lv = {10, 20} at level 2 with exp 25 gives
                     // 5. From level 98 it shows 0.
-                    int num = 0;
+                    int needExp = 0;
                     if (gD.Chara[chara][1] < 98)
                     {
                         for (int i = 0; i < gD.Chara[chara][1]; i++)
                         {
-                            num += gD.Lv[i];
+                            needExp += gD.Lv[i];
                         }
-                        num -= gD.Chara[chara][16];
+                        needExp -= gD.Chara[chara][16];
                     }
-                    tDd.drawStringNum(g, num, 8, 69 + x * 119, 115 + y * 52);//EXP
+                    tDd.drawStringNum(g, needExp, 8, 69 + x * 119, 115 + y * 52);//EXP
                     // The first four slots get a marker, matching the help text's limit of four in
                     // battle.
                     if (chara < 4)
@@ -2700,11 +2700,11 @@ public class Menu : commonMain
                 if (gD.Chara[carsol_equipC][17 + i] > 0)
                 {
                     int n = gD.getItemIndex(gD.Chara[carsol_equipC][17 + i]);
-                    int num = gD.CharaEquipLv[carsol_equipC][0 + i];
+                    int lv = gD.CharaEquipLv[carsol_equipC][0 + i];
                     string added = "";
-                    if (num > 0)
+                    if (lv > 0)
                     {
-                        added = " +" + num;
+                        added = " +" + lv;
                     }
                     tDd.drawString(g, gD.itemS[n][0] + added, 22, 65 + 13 * i);
                 }
@@ -3081,11 +3081,11 @@ public class Menu : commonMain
             if (gD.Chara[carsolX_status][17] > 0)
             {
                 int n = gD.getItemIndex(gD.Chara[carsolX_status][17]);
-                int num = gD.CharaEquipLv[carsolX_status][0];
+                int lv = gD.CharaEquipLv[carsolX_status][0];
                 string added = "";
-                if (num > 0)
+                if (lv > 0)
                 {
-                    added = " +" + num;
+                    added = " +" + lv;
                 }
                 tDd.drawString(g, gD.itemS[n][0] + added, 28, 170);
             }
@@ -3093,11 +3093,11 @@ public class Menu : commonMain
             if (gD.Chara[carsolX_status][18] > 0)
             {
                 int n = gD.getItemIndex(gD.Chara[carsolX_status][18]);
-                int num = gD.CharaEquipLv[carsolX_status][1];
+                int lv = gD.CharaEquipLv[carsolX_status][1];
                 string added = "";
-                if (num > 0)
+                if (lv > 0)
                 {
-                    added = " +" + num;
+                    added = " +" + lv;
                 }
                 tDd.drawString(g, gD.itemS[n][0] + added, 28, 183);
             }
@@ -3105,11 +3105,11 @@ public class Menu : commonMain
             if (gD.Chara[carsolX_status][19] > 0)
             {
                 int n = gD.getItemIndex(gD.Chara[carsolX_status][19]);
-                int num = gD.CharaEquipLv[carsolX_status][2];
+                int lv = gD.CharaEquipLv[carsolX_status][2];
                 string added = "";
-                if (num > 0)
+                if (lv > 0)
                 {
-                    added = " +" + num;
+                    added = " +" + lv;
                 }
                 tDd.drawString(g, gD.itemS[n][0] + added, 28, 196);
             }
@@ -3117,11 +3117,11 @@ public class Menu : commonMain
             if (gD.Chara[carsolX_status][20] > 0)
             {
                 int n = gD.getItemIndex(gD.Chara[carsolX_status][20]);
-                int num = gD.CharaEquipLv[carsolX_status][3];
+                int lv = gD.CharaEquipLv[carsolX_status][3];
                 string added = "";
-                if (num > 0)
+                if (lv > 0)
                 {
-                    added = " +" + num;
+                    added = " +" + lv;
                 }
                 tDd.drawString(g, gD.itemS[n][0] + added, 28, 209);
             }
