@@ -928,8 +928,7 @@ public class Menu : commonMain
                 {
                     // equipSkill returns true when the assignment is finished. Only then does the
                     // view go back to the equipped list.
-                    bool end = gD.equipSkill(carsol_eSkillC, carsol_eSkill + page_eSkill * 10, carsol_skill + page_skill * 10, CharaSkill);
-                    if (end)
+                    if (gD.equipSkill(carsol_eSkillC, carsol_eSkill + page_eSkill * 10, carsol_skill + page_skill * 10, CharaSkill))
                     {
                         draw_eSkill = true;
                         draw_skill = false;
