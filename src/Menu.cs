@@ -493,7 +493,7 @@ public class Menu : commonMain
                     {
                         // Uses the first empty slot, meaning an id below 1, of the receiver's 50.
                         // The id, the level and all 10 specials move together.
-                        for (int i = 0; i < 50; i++)
+                        for (int i = 0; i < GameData.CharaItemMax; i++)
                         {
                             if (gD.CharaItem[select_charaList][i] < 1)
                             {
@@ -503,7 +503,7 @@ public class Menu : commonMain
                                 gD.CharaItem[select_charaList][i] = gD.CharaItem[carsolX_item][carsol_item + page_item * 10];
                                 gD.CharaItemLv[select_charaList][i] = gD.CharaItemLv[carsolX_item][carsol_item + page_item * 10];
 
-                                for (int j = 0; j < 10; j++)
+                                for (int j = 0; j < GameData.CharaItemSpMax; j++)
                                 {
                                     gD.CharaItemSpecial[select_charaList][i][j] = gD.CharaItemSpecial[carsolX_item][carsol_item + page_item * 10][j];
                                 }
@@ -515,7 +515,7 @@ public class Menu : commonMain
                                 // specials, so no part of the item stays behind.
                                 gD.CharaItem[carsolX_item][carsol_item + page_item * 10] = -1;
                                 gD.CharaItemLv[carsolX_item][carsol_item + page_item * 10] = 0;
-                                for (int j = 0; j < 10; j++)
+                                for (int j = 0; j < GameData.CharaItemSpMax; j++)
                                 {
                                     gD.CharaItemSpecial[carsolX_item][carsol_item + page_item * 10][j] = -1;
                                 }
@@ -696,7 +696,7 @@ public class Menu : commonMain
                     bool used = false;
                     // Learning needs fewer than 100 known skills and ifCharaSkill to agree. The
                     // menu skill cache is then rebuilt so the new skill shows at once.
-                    if (gD.CharaSkillNum[carsol_useChalist] < 100)
+                    if (gD.CharaSkillNum[carsol_useChalist] < GameData.CharaSkillMax)
                     {
                         if (gD.ifCharaSkill(carsol_useChalist, gD.itemOp[useItem][0]))
                         {
@@ -2978,7 +2978,7 @@ public class Menu : commonMain
             tDd.drawImage(g, meD.img[13], 65, 56 + 12 * carsol_sp10, 0, 137, 106, 9);
             meD.img[13].setAlpha(255);
             tDd.setColor(g, 255, 255, 255);
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < GameData.CharaItemSpMax; i++)
             {
                 if (gD.CharaItemSpecial[carsolX_item][carsol_item + page_item * 10][i] > 0)
                 {
