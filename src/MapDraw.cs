@@ -136,11 +136,11 @@ public class MapDraw
 					// animation frame times tipY.
 					if (tipId >= 100)
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + (float)j * mD.tipX + scrollX), (int)(-16 + (float)i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
 					}
 					else
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + (float)j * mD.tipX + scrollX), (int)(-16 + (float)i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
 					}
 				}
 				else
@@ -148,11 +148,11 @@ public class MapDraw
 					int tipId = mD.map[l][tileX][tileY];
 					if (tipId >= 100)
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + (float)j * mD.tipX + scrollX), (int)(-16 + (float)i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
 					}
 					else
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + (float)j * mD.tipX + scrollX), (int)(-16 + (float)i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
 					}
 				}
 				tileX++;
@@ -286,11 +286,11 @@ public class MapDraw
 						{
 							mD.eventAnime_index[m] = 0;
 						}
-						mD.eventOp[m][0] = (int)(-16 + (float)l * mD.tipX - (mD.eventTipX - mD.tipX) / 2 + scrollX + mD.eventScroll[m][0] + mD.event_walk[m][1]);
+						mD.eventOp[m][0] = (int)(-16 + l * mD.tipX - (mD.eventTipX - mD.tipX) / 2 + scrollX + mD.eventScroll[m][0] + mD.event_walk[m][1]);
 						// The jump offset lifts the sprite: jumpTable[ChaJump[m][1]] subtracts 10,
 						// 15, 20, 15, 10 pixels over the five steps. The index stays below 5
 						// because the jump is reset once it reaches jumpTable.Length.
-						mD.eventOp[m][1] = (int)(-16 + (float)k * mD.tipY + scrollY + mD.eventScroll[m][1] + mD.event_walk[m][2] - (float)shift - (float)jumpTable[ChaJump[m][1]]);
+						mD.eventOp[m][1] = (int)(-16 + k * mD.tipY + scrollY + mD.eventScroll[m][1] + mD.event_walk[m][2] - shift - jumpTable[ChaJump[m][1]]);
 						if (mD.eventdata[m][11] == 1)
 						{
 							// Directions 0 to 2 take their own sprite row. Direction 3 reuses row
@@ -347,8 +347,8 @@ public class MapDraw
 						}
 						if (charaVisible)
 						{
-							mD.charaOp[n][0] = (int)(-16 + (float)l * mD.tipX - (mD.eventTipX - mD.tipX) / 2 + scrollX + mD.chara[n][3]);
-							mD.charaOp[n][1] = (int)(-16 + (float)k * mD.tipY + scrollY + mD.chara[n][4] - (float)shift - (float)jumpTable[pChaJump[n][1]]);
+							mD.charaOp[n][0] = (int)(-16 + l * mD.tipX - (mD.eventTipX - mD.tipX) / 2 + scrollX + mD.chara[n][3]);
+							mD.charaOp[n][1] = (int)(-16 + k * mD.tipY + scrollY + mD.chara[n][4] - shift - jumpTable[pChaJump[n][1]]);
 							if (mD.chara[n][2] < 3)
 							{
 								tDd.drawImage(g, mD.chara_img[n], mD.charaOp[n][0], mD.charaOp[n][1], 0 + walkFrame * mD.eventTipX, 0 + mD.eventTipY * mD.chara[n][2], mD.eventTipX, mD.eventTipY);
@@ -644,7 +644,7 @@ public class MapDraw
 				mD.event_walk[i][2] += tCw.tableMukiY(mD.eventdata[i][2]) * (mD.eventdata[i][14] + 1) * Etc.getFrameIncrement();
 				// One step is done once the offset reaches a full tile. The pixel offset is then
 				// cleared and the tile position moves forward.
-				if (Mathf.Abs(mD.event_walk[i][1]) >= (float)mD.tipX || Mathf.Abs(mD.event_walk[i][2]) >= (float)mD.tipY)
+				if (Mathf.Abs(mD.event_walk[i][1]) >= mD.tipX || Mathf.Abs(mD.event_walk[i][2]) >= mD.tipY)
 				{
 					mD.event_walk[i][1] = 0;
 					mD.event_walk[i][2] = 0;
@@ -931,10 +931,10 @@ public class MapDraw
 
 	public bool scrollDown()
 	{
-		scrollY -= (float)mapScrollSpeed * Etc.getFrameIncrement();
+		scrollY -= mapScrollSpeed * Etc.getFrameIncrement();
 		// The step finishes at tipY - 1 rather than tipY, and the leftover sub-tile scroll is
 		// dropped in uploadFocus.
-		if (Mathf.Abs(scrollY) >= (float)(mD.tipY - 1))
+		if (Mathf.Abs(scrollY) >= mD.tipY - 1)
 		{
 			return true;
 		}
@@ -943,8 +943,8 @@ public class MapDraw
 
 	public bool scrollLeft()
 	{
-		scrollX += (float)mapScrollSpeed * Etc.getFrameIncrement();
-		if (Mathf.Abs(scrollX) >= (float)(mD.tipX - 1))
+		scrollX += mapScrollSpeed * Etc.getFrameIncrement();
+		if (Mathf.Abs(scrollX) >= mD.tipX - 1)
 		{
 			return true;
 		}
@@ -953,8 +953,8 @@ public class MapDraw
 
 	public bool scrollUp()
 	{
-		scrollY += (float)mapScrollSpeed * Etc.getFrameIncrement();
-		if (Mathf.Abs(scrollY) >= (float)(mD.tipY - 1))
+		scrollY += mapScrollSpeed * Etc.getFrameIncrement();
+		if (Mathf.Abs(scrollY) >= mD.tipY - 1)
 		{
 			return true;
 		}
@@ -963,8 +963,8 @@ public class MapDraw
 
 	public bool scrollRight()
 	{
-		scrollX -= (float)mapScrollSpeed * Etc.getFrameIncrement();
-		if (Mathf.Abs(scrollX) >= (float)(mD.tipX - 1))
+		scrollX -= mapScrollSpeed * Etc.getFrameIncrement();
+		if (Mathf.Abs(scrollX) >= mD.tipX - 1)
 		{
 			return true;
 		}
