@@ -103,7 +103,7 @@ public class MapDraw
 		on_hukidashi = false;
 	}
 
-	public void one(int l)
+	public void one(int layer)
 	{
 		one_animeTable = tCw.table_anime(mD.tipAnime);
 		if (one_count % anime == 0)
@@ -126,7 +126,7 @@ public class MapDraw
 				// draw nothing beyond the edges.
 				if (tileX < 0 || tileX >= mD.mapX || tileY < 0 || tileY >= mD.mapY)
 				{
-					if (l != 0)
+					if (layer != 0)
 					{
 						tileX++;
 						continue;
@@ -136,23 +136,23 @@ public class MapDraw
 					// animation frame times tipY.
 					if (tipId >= 100)
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[layer], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
 					}
 					else
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[layer], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
 					}
 				}
 				else
 				{
-					int tipId = mD.map[l][tileX][tileY];
+					int tipId = mD.map[layer][tileX][tileY];
 					if (tipId >= 100)
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[layer], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId) + one_animeTable[one_animeIndex] * mD.tipY, mD.tipX, mD.tipY);
 					}
 					else
 					{
-						tDd.drawImage(g, mD.img_map[l], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
+						tDd.drawImage(g, mD.img_map[layer], (int)(-16 + j * mD.tipX + scrollX), (int)(-16 + i * mD.tipY + scrollY), 0 + mD.getTipSetPosX(tipId), mD.getTipSetPosY(tipId), mD.tipX, mD.tipY);
 					}
 				}
 				tileX++;
