@@ -76,7 +76,7 @@ public class MapDraw
 
 	public int[][] blinkk = Etc.newInt(4, 2);
 
-	public int[][] blinkkE = Etc.newInt(100, 2);
+	public int[][] blinkkE = Etc.newInt(eventMax, 2);
 
 	private int minitalk_c;
 
