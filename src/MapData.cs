@@ -257,7 +257,7 @@ public void load_map(int id) {
     //マップデータを読み込む
 
     public void load_eventPlace(int id) {
-        int i, j, ua;
+        int i, j;
         string f = ttl.load_txt("MapData/Emap" + id + ".dat");
         string[] a = tCw.StringLineAll(f);
         eventNum = Integer.parseInt(a[0]);
@@ -267,7 +267,6 @@ public void load_map(int id) {
             return;
         }
         eventdata = new int[eventNum][];
-        int num = 0;
 
         // Overrides the default event layer; load_map has already run with the old value, so the
         // two should agree.
@@ -295,7 +294,6 @@ public void load_map(int id) {
         // One table per layer, tipXline wide and tipYline+animeLine rows, indexed
         // [layer][column][row] like the sheet.
         mapT = Etc.newInt(mapLayer, tipXline, tipYline + animeLine);
-        string[][][] t = Etc.newString(mapLayer,mapX,mapY);
         for (int mapN = 0; mapN < fileName.Length; mapN++) {
             if (mapN == eventLayer)
                 continue;
@@ -387,7 +385,7 @@ public void load_map(int id) {
     	}
     }
     public void load_enemyA(int id) {
-        int i, j, ua;
+        int i, j;
         string f = ttl.load_txt("MapData/enemyA" + id + ".dat");
         int s = 0;
         // Fixed-width numeric fields: 2 digits for counts and encountWalk, 3 for area bounds and
