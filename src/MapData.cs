@@ -333,15 +333,15 @@ public void load_map(int id) {
     /// row 2.
     /// </summary>
     public int getMapBack(int x, int y) {
-        int t1 = map[1][x][y];
-        int a1 = t1 % tipXline;
-        int b1 = t1 / tipXline;
-        int mJ = mapB[1][a1][b1];
+        int tipId = map[1][x][y];
+        int col = tipId % tipXline;
+        int row = tipId / tipXline;
+        int mJ = mapB[1][col][row];
         if (mJ == -1) {
-            t1 = map[0][x][y];
-            a1 = t1 % tipXline;
-            b1 = t1 / tipXline;
-            mJ = mapB[0][a1][b1];
+            tipId = map[0][x][y];
+            col = tipId % tipXline;
+            row = tipId / tipXline;
+            mJ = mapB[0][col][row];
         }
         return mJ;
     }
