@@ -353,33 +353,33 @@ public void load_map(int id) {
     	for(int i=0;i<fa.Length;i++){
     		if(ExtentionMethod.substring(fa[i],0,2).Equals("//"))
     			continue;
-    		string ss = ExtentionMethod.substring(fa[i],0,fa[i].IndexOf(":",0));
-			int ss2 = Integer.parseInt(ExtentionMethod.substring(fa[i],fa[i].IndexOf(":",0)+1));
-    		if(ss.Equals("チップサイズX")){
-    			tipX = ss2;
-    		}else if(ss.Equals("チップサイズY")){
-    			tipY = ss2;
-    		}else if(ss.Equals("チップ並び横")){
-    			tipXline = ss2;
-    		}else if(ss.Equals("チップ並び縦")){
-    			tipYline = ss2;
-    		}else if(ss.Equals("アニメチップアニメ数")){
-    			tipAnime = ss2;
-    		}else if(ss.Equals("アニメチップ行")){
-    			animeLine = ss2;
-    		}else if(ss.Equals("ファイル内のグラフィック並び横")){
-    			eventXline = ss2;
-    		}else if(ss.Equals("ファイル内のグラフィック並び縦")){
-    			eventYline = ss2;
-    		}else if(ss.Equals("キャラ並び横")){
-    			eventYoko = ss2;
-    		}else if(ss.Equals("キャラ並び縦")){
-    			eventTate = ss2;
-    		}else if(ss.Equals("キャラサイズX")){
-    			eventTipX = ss2;
-    		}else if(ss.Equals("キャラサイズY")){
-    			eventTipY = ss2;
-    		}else if(ss.Equals("")){
+    		string key = ExtentionMethod.substring(fa[i],0,fa[i].IndexOf(":",0));
+			int value = Integer.parseInt(ExtentionMethod.substring(fa[i],fa[i].IndexOf(":",0)+1));
+    		if(key.Equals("チップサイズX")){
+    			tipX = value;
+    		}else if(key.Equals("チップサイズY")){
+    			tipY = value;
+    		}else if(key.Equals("チップ並び横")){
+    			tipXline = value;
+    		}else if(key.Equals("チップ並び縦")){
+    			tipYline = value;
+    		}else if(key.Equals("アニメチップアニメ数")){
+    			tipAnime = value;
+    		}else if(key.Equals("アニメチップ行")){
+    			animeLine = value;
+    		}else if(key.Equals("ファイル内のグラフィック並び横")){
+    			eventXline = value;
+    		}else if(key.Equals("ファイル内のグラフィック並び縦")){
+    			eventYline = value;
+    		}else if(key.Equals("キャラ並び横")){
+    			eventYoko = value;
+    		}else if(key.Equals("キャラ並び縦")){
+    			eventTate = value;
+    		}else if(key.Equals("キャラサイズX")){
+    			eventTipX = value;
+    		}else if(key.Equals("キャラサイズY")){
+    			eventTipY = value;
+    		}else if(key.Equals("")){
     
     		}
     	}
