@@ -21,8 +21,8 @@ public class nowLoading {
 	/// drawing.
 	/// </summary>
 	public void run(){
-		int cc = 0;
-		int aaa = 0;
+		int row = 0;
+		int frame = 0;
 		while(true){
 			while(stopp){
 				tCw.sleepWait(100);
@@ -30,13 +30,13 @@ public class nowLoading {
 			tDd.setColor(g,0,0,0);
 			tDd.fillRect(g,0,0,240,240);
 			// Moves to the next of 6 animation rows every second loop.
-			if( aaa % 2 == 0 ){ cc++; }
-			if( cc > 5 ){ cc = 0; }
-			tDd.drawImage(g,img,156,225,0,0+12*cc,79,12);
+			if( frame % 2 == 0 ){ row++; }
+			if( row > 5 ){ row = 0; }
+			tDd.drawImage(g,img,156,225,0,12*row,79,12);
 			tDd.unlock(g);
 			tCw.sleepWait(0);
-			aaa++;
-			if(aaa > 1000){ aaa = 0; }
+			frame++;
+			if(frame > 1000){ frame = 0; }
 		}
 	}
 	public void start(){
