@@ -117,9 +117,9 @@ public class Over : commonMain {
 				// 仲間にしたキャラクターだけ
 				if (gd.ifChara (i + 1) == true) {
 					// 6種あるうちのランダムなキャラ画像を用意
-					int num = w.random (6) + 1;
+					int img_num = w.random (6) + 1;
 					try{
-						img_c [i] = tDd.load_image ("Image/over/c_" + (i + 1) + "_" + num);
+						img_c [i] = tDd.load_image ("Image/over/c_" + (i + 1) + "_" + img_num);
 					}catch(System.Exception){
 						img_c [i] = tDd.load_image ("Image/over/c_" + (i + 1) + "_" + 1);
 					}
@@ -158,7 +158,7 @@ public class Over : commonMain {
 			int max = 100;
 			while (max > 0) {
 				max--;
-				int chara_num = (w.random (img_c.Length));
+				int chara_num = w.random (img_c.Length);
 				if (img_c [chara_num] != null) {
 					return img_c [chara_num];
 				}
