@@ -421,7 +421,7 @@ namespace Home
 
 
 			//ロード中-----------
-			ob_loading = (GameObject)Instantiate(w.loadR("Prefabs/nowloading"));
+			ob_loading = Instantiate(w.loadR("Prefabs/nowloading"));
 			ob_loading.transform.SetParent(canvas.transform);
 			ob_loading.transform.localPosition = Vector3.zero;
 			ob_loading.transform.localScale = Vector3.one;
@@ -1082,7 +1082,7 @@ namespace Home
 		}
 		public int getD(DataPara p)
 		{
-			return int.Parse(getDStr(data,p));;
+			return int.Parse(getDStr(data,p));
 		}
 
 		public string getDStr(string [] data,DataPara p)
@@ -1091,7 +1091,7 @@ namespace Home
 		}
 		public int getD(string [] data,DataPara p)
 		{
-			return int.Parse(getDStr(data,p));;
+			return int.Parse(getDStr(data,p));
 		}
 		public void button()
 		{
