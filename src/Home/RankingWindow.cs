@@ -748,12 +748,12 @@ namespace Home
 			SimpleRankingData.RankingData rd = gd.sd.rankData.rankData[rankingIndex];
 			//順位報酬
 			int entrynum = rd.entryNum;//順位を取るか、既存で貰うか
-			int r = rd.rank;
+			int rank = rd.rank;
 			int kin = 0;
 			int kion = 0;
 			GarageData gda = new GarageData();
 			Garage.ItemData item = new Garage.ItemData();
-			// Presumably a 40% chance of gold and the rest items, going by w.kakuritu(40).
+			// A 40% chance of gold, otherwise items.
 			if(w.kakuritu(40))
 			{
 				//金貨
@@ -792,10 +792,10 @@ namespace Home
 
 				//最大から減っていく
 
-				kin = 10 + (int)(maxkin * ((entrynum - (r-1)) * 1.0f / entrynum));
+				kin = 10 + (int)(maxkin * ((entrynum - (rank-1)) * 1.0f / entrynum));
 
 
-				InfoWindow.makeOK("【順位報酬】\n金貨" + kin + "枚獲得！\n" + r +"位！\n参加者" + entrynum + "人\n(一日一回:0時ﾘｾｯﾄ)",this.transform.parent);
+				InfoWindow.makeOK("【順位報酬】\n金貨" + kin + "枚獲得！\n" + rank +"位！\n参加者" + entrynum + "人\n(一日一回:0時ﾘｾｯﾄ)",this.transform.parent);
 				
 				item.type = Garage.ItemData.ItemType.GOLD;
 				item.item_para = kin;
@@ -813,29 +813,29 @@ namespace Home
 					roty = 12;
 				}
 				// Like the gold, the tier falls from the top rank's roty to 2 at the last place.
-				roty = (int)((roty - 2) * ((entrynum - (r-1)) * 1.0f / entrynum)) + 2;
+				roty = (int)((roty - 2) * ((entrynum - (rank-1)) * 1.0f / entrynum)) + 2;
 
-				int num = 1;
+				int itemNum = 1;
 				if(entrynum >= 2000 && entrynum < 5000)
 				{
-					num = 2;
+					itemNum = 2;
 				}
 				else if(entrynum >= 5000 && entrynum < 10000)
 				{
-					num = 3;
+					itemNum = 3;
 				}
 				else if(entrynum >= 10000)
 				{
-					num = 4;
+					itemNum = 4;
 				}
 
-				// Gives 1 + w.random(num) items, where num grows from 1 to 4 with the entrant
+				// Gives 1 + w.random(itemNum) items, where itemNum grows from 1 to 4 with the entrant
 				// count.
-				num = 1 + w.random(num);
+				itemNum = 1 + w.random(itemNum);
 
 				RankRewardLib rrl = new RankRewardLib();
 				string msg = "【順位報酬】\n";
-				for(int i=0 ;i<num ;i++)
+				for(int i=0 ;i<itemNum ;i++)
 				{
 					int itemid = rrl.getReward(roty);
 					item = new Garage.ItemData();
@@ -845,7 +845,7 @@ namespace Home
 
 					msg += "★" + rrl.getName(itemid) + "\n";
 				}
-				msg += "を獲得！\n" + r +"位！\n参加者" + entrynum + "人\n(一日一回:0時ﾘｾｯﾄ)";
+				msg += "を獲得！\n" + rank +"位！\n参加者" + entrynum + "人\n(一日一回:0時ﾘｾｯﾄ)";
 				InfoWindow.makeOK(msg,this.transform.parent);
 			}
 			
