@@ -586,11 +586,11 @@ namespace Home
 			// Asks for ten places above and below the stored rank. With no rank yet, start is zero
 			// or negative.
 			int start = gd.sd.rankData.rankData[rankingIndex].rank - 10;
-			int len = gd.sd.rankData.rankData[rankingIndex].rank + 10;
+			int end = gd.sd.rankData.rankData[rankingIndex].rank + 10;
 
 
 
-			rCGI.rankingInfoGet(rankingIndex,start,len);
+			rCGI.rankingInfoGet(rankingIndex,start,end);
 			changeScene(Scene.RECEIVEWAIT2);
 		}
 		void sendinit2Loop()
