@@ -63,11 +63,11 @@ public class tips_drawText {
 			tDd.drawStringKage(g, mes_strP[i], x, y + 13 * i);
 		}
 		if(mes_sene == 2){
-			int num = 0;
+			int half = 0;
 			if(mes_count % 8 < 4){
-				num = 1;
+				half = 1;
 			}
-			tDd.drawImage(g, img, (240 - img.getWidth() / 2) / 2, y + (str.Length - 1) * 13 + 1, img.getWidth() / 2 * num, 0, img.getWidth() / 2, img.getHeight());
+			tDd.drawImage(g, img, (240 - img.getWidth() / 2) / 2, y + (str.Length - 1) * 13 + 1, img.getWidth() / 2 * half, 0, img.getWidth() / 2, img.getHeight());
 			mes_count++;
 			if(mes_count > 1000){
 				mes_count = 0;
