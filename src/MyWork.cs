@@ -36,7 +36,7 @@ public partial class MyWork {
 	/// Makes the prefab at path and puts it under parent.
 	/// </summary>
 	public GameObject loadInstantiateUI(string path, Transform parent){
-		GameObject o = (GameObject)Object.Instantiate(loadR(path));
+		GameObject o = Object.Instantiate(loadR(path));
 		o.transform.SetParent(parent);
 		return o;
 	}
