@@ -14,7 +14,7 @@ public class Buttle : commonMain
 	int menu;
 	int carsol;
 	//スキルの行／アイテムの場所
-	int[] list = new int[50];
+	int[] list = new int[GameData.CharaItemMax];
 	int listNum;
 	//コマンド [メンバー] 0:種類(0たたかう 1スキル 2アイテム) 1:スキルの行／アイテムの場所 2:対象(-1は全体)
 	int[][] cmd = Etc.newInt(4, 3);
@@ -242,7 +242,7 @@ public class Buttle : commonMain
 			{
 				// 装備スキル（攻撃・回復）か、持ち物の回復・戦闘アイテム
 				listNum = 0;
-				for (int i = 0; i < 50; i++)
+				for (int i = 0; i < GameData.CharaItemMax; i++)
 				{
 					int k = -1;
 					if (carsol == 1 && i < GameData.CharaSkillEquipMax)
