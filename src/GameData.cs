@@ -485,10 +485,10 @@ public partial class GameData {
 		for(int e=0;e<4;e++){
 			int n = getItemIndex(Chara[c][17 + e]);
 			if(n < 0) continue;
-			int b = 1;
-			if(itemOp[n][12] == Chara[c][0]) b = 2;
+			int times = 1;
+			if(itemOp[n][12] == Chara[c][0]) times = 2;
 			for(int k=0;k<6;k++){
-				Chara[c][10 + k] += itemOp[n][1 + k] * b + 2 * CharaEquipLv[c][e];
+				Chara[c][10 + k] += itemOp[n][1 + k] * times + 2 * CharaEquipLv[c][e];
 			}
 		}
 		if(Chara[c][2] > Chara[c][3] + Chara[c][10]) Chara[c][2] = Chara[c][3] + Chara[c][10];
@@ -602,10 +602,10 @@ public partial class GameData {
 				for(int i=0;i<sp.Length;i++){
 					int n = getSpecialIndex(sp[i]);
 					if(n > -1 && special[n][1] == kind){
-						int[] r2 = new int[r.Length + 1];
-						tCw.arraycopy(r, 0, r2, 0, r.Length);
-						r2[r.Length] = sp[i];
-						r = r2;
+						int[] grown = new int[r.Length + 1];
+						tCw.arraycopy(r, 0, grown, 0, r.Length);
+						grown[r.Length] = sp[i];
+						r = grown;
 					}
 				}
 			}
