@@ -18,16 +18,6 @@ public class Etc {
 		}
 		return x;
 	}
-	public static string[][][] newString(int a, int b, int c){
-		string[][][] x = new string[a][][];
-		for(int i=0;i<a;i++){
-			x[i] = new string[b][];
-			for(int j=0;j<b;j++){
-				x[i][j] = new string[c];
-			}
-		}
-		return x;
-	}
 	public static void clearInt(int[][] x){
 		for(int i=0;i<x.Length;i++){
 			for(int j=0;j<x[i].Length;j++){
