@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// The game state through the first commit's Menu, EventDraw and Event, on a new game.
+/// The game state through Menu, EventDraw and Event, on a new game.
 /// </summary>
 public class GameStateTests {
 	Data data = new Data (new Frame ());
